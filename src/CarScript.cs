@@ -41,9 +41,9 @@ public class CarScript : MonoBehaviour
         {
             meters += Vector3.Distance(transform.position, DistPos);
             GameManager.Instance.TotalDistance = meters;
-            DistPos = transform.position;
            
         }
+        DistPos = transform.position;
         #endregion
         #region Drift
         if (GetComponent<RCC_CarControllerV3>().driftingNow)

@@ -111,7 +111,7 @@ public class LEDWork : MonoBehaviour
     }
     public void ReadData(int index)
     {
-        // The colour applied here is the picker's current colour, not the stored CarData colour.
+        // Applies the stored CarData colour, so a preview that was not bought is undone.
         if(SaveData.Instance.CarData[index].LEDBool)
         {
             playerSelection.Players[playerSelection.current].PlayerObject.GetComponent<VinylWork>().LED.SetActive(true);
@@ -124,7 +124,7 @@ public class LEDWork : MonoBehaviour
                 {
                     if (m[i].materials[j].name.Contains("_Shadow"))
                     {
-                        m[i].materials[j].color = ColorPicker.GetComponent<ColorPickerTriangle>().TheColor;
+                        m[i].materials[j].color = SaveData.Instance.CarData[index].LED;
                     }
                 }
             }

@@ -1,0 +1,215 @@
+// Stand-in for the game engine's rendering, physics, audio and animation components. Nothing is
+// drawn or simulated: renderers keep their materials, bodies their velocity and gravity switch,
+// wheels the ground contact that the host gives them. Art is blank: textures, meshes and sprites
+// are named placeholders.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public Texture(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public class Mesh : Object
+    {
+        public Mesh(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public class Sprite : Object
+    {
+        public Sprite(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Vector2 mainTextureOffset;
+        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public Material(string name)
+        {
+            this.name = name;
+        }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            color = source.color;
+            mainTextureOffset = source.mainTextureOffset;
+            textures = new Dictionary<string, Texture>(source.textures);
+            floats = new Dictionary<string, float>(source.floats);
+        }
+
+        public void SetTexture(string property, Texture texture)
+        {
+            textures[property] = texture;
+        }
+
+        public Texture GetTexture(string property)
+        {
+            return textures.TryGetValue(property, out Texture texture) ? texture : null;
+        }
+
+        public void SetFloat(string property, float value)
+        {
+            floats[property] = value;
+        }
+
+        public float GetFloat(string property)
+        {
+            return floats.TryGetValue(property, out float value) ? value : 0f;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        Material[] shared = new Material[0];
+        Material[] instances;
+
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])shared.Clone(); }
+            set { shared = (Material[])value.Clone(); instances = null; }
+        }
+
+        /// <summary>
+        /// This renderer's own copies of its materials, made on first use and named
+        /// "NAME (Instance)"; changing them changes no other renderer.
+        /// </summary>
+        public Material[] materials
+        {
+            get
+            {
+                if (instances == null)
+                {
+                    instances = new Material[shared.Length];
+                    for (int i = 0; i < shared.Length; i++)
+                    {
+                        instances[i] = new Material(shared[i]) { name = shared[i].name + " (Instance)" };
+                    }
+                }
+                return (Material[])instances.Clone();
+            }
+        }
+
+        public Material material { get { return materials[0]; } }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh;
+    }
+
+    public enum ForceMode
+    {
+        Force,
+        Acceleration,
+        Impulse,
+        VelocityChange
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool useGravity = true;
+        public Vector3 velocity;
+        public float mass = 1f;
+
+        public void AddForce(float x, float y, float z, ForceMode mode)
+        {
+            Vector3 force = new Vector3(x, y, z);
+            switch (mode)
+            {
+                case ForceMode.Impulse:
+                    velocity = velocity + force / mass;
+                    break;
+                case ForceMode.VelocityChange:
+                    velocity = velocity + force;
+                    break;
+                case ForceMode.Force:
+                    velocity = velocity + force * (Time.fixedDeltaTime / mass);
+                    break;
+                default:
+                    velocity = velocity + force * Time.fixedDeltaTime;
+                    break;
+            }
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool isTrigger;
+    }
+
+    public class Collision
+    {
+        public Collision(GameObject other)
+        {
+            gameObject = other;
+        }
+
+        public GameObject gameObject { get; private set; }
+        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
+    }
+
+    public struct WheelHit
+    {
+        public Vector3 point;
+    }
+
+    public class WheelCollider : Collider
+    {
+        public float suspensionDistance = 0.2f;
+
+        /// <summary>
+        /// Whether the wheel touches ground; the host sets it, as no physics runs here.
+        /// </summary>
+        public bool grounded = true;
+
+        public bool GetGroundHit(out WheelHit hit)
+        {
+            hit = new WheelHit { point = grounded ? transform.position : Vector3.zero };
+            return grounded;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetBool(string name, bool value)
+        {
+            bools[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            return bools.TryGetValue(name, out bool value) && value;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+    }
+}

@@ -1,0 +1,92 @@
+// Stand-in for the tween package: each tween moves its value in a straight line over its duration,
+// on the engine's scaled frames, and ends exactly at the target. The tweens run on one hidden
+// object of the loaded scene, so they go with it.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening
+{
+    public enum RotateMode
+    {
+        Fast,
+        FastBeyond360,
+        WorldAxisAdd,
+        LocalAxisAdd
+    }
+
+    public class Tween
+    {
+        internal float duration, elapsed;
+        internal Action<float> apply;
+    }
+
+    public class Tweener : Tween
+    {
+    }
+
+    public class TweenRunner : MonoBehaviour
+    {
+        static TweenRunner runner;
+        readonly List<Tween> tweens = new List<Tween>();
+
+        internal static Tweener Run(float duration, Action<float> apply)
+        {
+            if (runner == null || runner.gameObject.destroyed)
+            {
+                runner = new GameObject("[DOTween]").AddComponent<TweenRunner>();
+            }
+            Tweener tween = new Tweener { duration = duration, apply = apply };
+            runner.tweens.Add(tween);
+            return tween;
+        }
+
+        void Update()
+        {
+            foreach (Tween tween in tweens.ToArray())
+            {
+                tween.elapsed += Time.deltaTime;
+                float t = tween.duration <= 0 ? 1f : Mathf.Clamp01(tween.elapsed / tween.duration);
+                tween.apply(t);
+                if (t >= 1f)
+                {
+                    tweens.Remove(tween);
+                }
+            }
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            Vector3 start = target.localPosition;
+            return TweenRunner.Run(duration, t => target.localPosition = t >= 1f ? endValue : start + (endValue - start) * t);
+        }
+
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            float start = target.localPosition.y;
+            return TweenRunner.Run(duration, t =>
+            {
+                Vector3 position = target.localPosition;
+                position.y = t >= 1f ? endValue : Mathf.Lerp(start, endValue, t);
+                target.localPosition = position;
+            });
+        }
+
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        {
+            Quaternion start = target.localRotation;
+            Quaternion end = Quaternion.Euler(endValue);
+            return TweenRunner.Run(duration, t => target.localRotation = t >= 1f ? end : Quaternion.Slerp(start, end, t));
+        }
+
+        public static Tweener DOFillAmount(this Image target, float endValue, float duration)
+        {
+            float start = target.fillAmount;
+            return TweenRunner.Run(duration, t => target.fillAmount = t >= 1f ? endValue : Mathf.Lerp(start, endValue, t));
+        }
+    }
+}
