@@ -78,7 +78,7 @@ public static class Host
         switch (command)
         {
             case "wait":
-                Frames(Number(args, 0) - FrameTime, null);
+                Frames(FrameCount(Number(args, 0)) - 1, null);
                 break;
             case "click":
                 Click(Active(args));
@@ -103,9 +103,9 @@ public static class Host
             case "move":
                 Transform body = PlayerCar().transform;
                 Vector3 offset = new Vector3(Number(args, 0), Number(args, 1), Number(args, 2));
-                float seconds = args.Length > 3 ? Number(args, 3) : 1f;
-                Frames(seconds - FrameTime, step => body.position = body.position + offset * (step / seconds));
-                body.position = body.position + offset * (FrameTime / seconds);
+                int frames = Math.Max(1, FrameCount(args.Length > 3 ? Number(args, 3) : 1f));
+                Frames(frames - 1, () => body.position = body.position + offset / frames);
+                body.position = body.position + offset / frames;
                 break;
             case "enter":
             case "exit":
@@ -141,14 +141,19 @@ public static class Host
         }
     }
 
-    /// <summary>
-    /// Runs frames for that many seconds, doing the step before each.
-    /// </summary>
-    static void Frames(float seconds, Action<float> step)
+    static int FrameCount(float seconds)
     {
-        for (float t = 0; t < seconds - 1e-4f && !Quitting; t += FrameTime)
+        return (int)Math.Round(seconds / FrameTime);
+    }
+
+    /// <summary>
+    /// Runs that many frames, doing the step before each.
+    /// </summary>
+    static void Frames(int count, Action step)
+    {
+        for (int i = 0; i < count && !Quitting; i++)
         {
-            step?.Invoke(FrameTime);
+            step?.Invoke();
             Engine.Frame(FrameTime);
         }
     }

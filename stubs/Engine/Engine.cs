@@ -122,7 +122,7 @@ namespace UnityEngine
             {
                 loadFrames++;
                 pendingLoad.progress = Math.Min(0.9f, loadFrames / 10f);
-                if (loadFrames <= 9)
+                if (loadFrames <= 10)
                 {
                     return;
                 }
@@ -511,8 +511,8 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Progress rises to 0.9 over nine frames; on the next the scene loads and the operation is
-        /// done.
+        /// Progress rises to 0.9 over nine frames and stays there one more; at the end of the next
+        /// the scene loads and the operation is done.
         /// </summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
