@@ -47,13 +47,17 @@ public static class GamePlayScene
         work.Leavebutton = Kit.Hidden(Kit.Btn("LeaveBtn", work.HUD, game.LeaveLevel));
         game.TimerText = Kit.Label("Timer", work.HUD, "", false);
         work.CountDown = Kit.Obj("CountDown", canvas, false);
+        Kit.Label("CountDownText", work.CountDown, "3 2 1 GO");
         work.DriftText = Readout("Drift", canvas);
         Text jump = Readout("Jump", canvas);
         work.NotEnough = Kit.Obj("NotEnoughGems", canvas, false);
+        Kit.Label("NotEnoughGemsText", work.NotEnough, "Not enough gems");
         GameObject gemScreen = Kit.Obj("GemScreen", canvas, false);
+        Kit.Label("GemScreenText", gemScreen, "+1 Gem");
 
         // Speed trap reward screen and the level end panels.
         work.screen = Kit.Obj("SpeedTrapScreen", canvas, false);
+        Kit.Label("SpeedTrapTitle", work.screen, "Speed trap! Collect your reward");
         Kit.Btn("CollectBtn", work.screen, work.GiveReward);
         game.LevelCompletePanel = Kit.Obj("LevelCompletePanel", canvas, false);
         CashCollector cash = game.LevelCompletePanel.AddComponent<CashCollector>();
@@ -62,7 +66,9 @@ public static class GamePlayScene
         cash.gems = Kit.Label("CompleteGems", game.LevelCompletePanel);
         Kit.Btn("DoubleRewardBtn", game.LevelCompletePanel, cash.DoubleReward);
         Kit.Btn("CompleteLeaveBtn", game.LevelCompletePanel, game.LeaveLevel);
+        Kit.Label("CompleteTitle", game.LevelCompletePanel, "Level Complete");
         game.LevelFailedPanel = Kit.Obj("LevelFailedPanel", canvas, false);
+        Kit.Label("FailedTitle", game.LevelFailedPanel, "Level Failed");
         Kit.Btn("FailedLeaveBtn", game.LevelFailedPanel, game.LeaveLevel);
 
         // The player cars, of which SpawnPlayer shows the chosen one.

@@ -133,7 +133,9 @@ public static class PlayerSelectionScene
         selection.NotEnough = Kit.Obj("NotEnough", canvas, false);
         Kit.Picture("NotEnoughIcon", selection.NotEnough);
         GameObject customNotEnough = Kit.Obj("CustomNotEnough", canvas, false);
+        Kit.Label("CustomNotEnoughText", customNotEnough, "Not enough coins");
         gemGarage.GemScreen = Kit.Obj("GemScreen", canvas, false);
+        Kit.Label("GemScreenText", gemGarage.GemScreen, "+1 Gem");
         gemGarage.PS = selection;
 
         // Stores: premium and gem packs through billing, a gem for a video.

@@ -69,6 +69,7 @@ public abstract class SceneTest : IDisposable
 
     protected static void Start(Scenes scene)
     {
+        Time.timeScale = 1;
         Host.Start(null, scene);
         Host.Execute("wait 0");
     }
