@@ -87,7 +87,9 @@ public class DrivingTests : SceneTest
 
         Run("wait 1");
         Assert.Equal(0f, Get<Image>("Fader").color.a, 3);
-        Run("wait 2.6");
+        Run("wait 2.5");
+        Assert.False(Get<RCC_CarControllerV3>("PlayerCar0").canControl);
+        Run("wait 0.2");
         Assert.True(Get<RCC_CarControllerV3>("PlayerCar0").canControl);
         Assert.False(Shown("CountDown"));
         Assert.True(Shown("LeaveBtn"));
