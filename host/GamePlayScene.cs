@@ -71,12 +71,12 @@ public static class GamePlayScene
         Kit.Label("FailedTitle", game.LevelFailedPanel, "Level Failed");
         Kit.Btn("FailedLeaveBtn", game.LevelFailedPanel, game.LeaveLevel);
 
-        // The player cars, of which SpawnPlayer shows the chosen one.
-        GameObject cars = Kit.Obj("PlayerCars");
+        // The player cars, of which SpawnPlayer shows the chosen one; each is a root, holding its
+        // Rigidbody, as GravityZone looks for it there.
         work.PlayerCars = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
-            GameObject car = Kit.Car("PlayerCar" + i, i, cars, true);
+            GameObject car = Kit.Car("PlayerCar" + i, i, null, true);
             car.tag = "Player";
             car.AddComponent<Rigidbody>().mass = 1000;
             car.AddComponent<Collider>();

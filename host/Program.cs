@@ -63,9 +63,14 @@ public static class Host
         {
             Run(words[0], words.Skip(1).ToArray());
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+        catch (Refused e)
         {
             Console.WriteLine(words[0] + ": " + e.Message);
+        }
+        catch (Exception e)
+        {
+            // As the engine does, a script's exception is logged and the game goes on.
+            Console.WriteLine(e);
         }
         if (!Quitting)
         {
@@ -87,7 +92,7 @@ public static class Host
                 ColorPickerTriangle picker = UnityEngine.Object.FindObjectOfType<ColorPickerTriangle>();
                 if (picker == null)
                 {
-                    throw new ArgumentException("no colour picker is open");
+                    throw new Refused("no colour picker is open");
                 }
                 picker.TheColor = new Color(Number(args, 0), Number(args, 1), Number(args, 2));
                 break;
@@ -122,7 +127,10 @@ public static class Host
                 hitter.SendMessage("OnCollisionEnter", new Collision(other));
                 break;
             case "key":
-                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[0]);
+                if (!Enum.TryParse(Word(args, 0), out KeyCode key))
+                {
+                    throw new Refused("no key " + args[0]);
+                }
                 Input.SetKey(key, true);
                 Engine.Frame(FrameTime);
                 Input.SetKey(key, false);
@@ -137,7 +145,7 @@ public static class Host
                 Quitting = true;
                 break;
             default:
-                throw new ArgumentException("unknown command; try wait, click, pick, car, move, enter, exit, hit, key, show, look or quit");
+                throw new Refused("unknown command; try wait, click, pick, car, move, enter, exit, hit, key, show, look or quit");
         }
     }
 
@@ -160,16 +168,29 @@ public static class Host
 
     static float Number(string[] args, int index)
     {
-        return float.Parse(args[index], CultureInfo.InvariantCulture);
+        if (!float.TryParse(Word(args, index), NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+        {
+            throw new Refused("'" + args[index] + "' is not a number");
+        }
+        return number;
+    }
+
+    static string Word(string[] args, int index)
+    {
+        if (index >= args.Length)
+        {
+            throw new Refused("needs more words; see the README");
+        }
+        return args[index];
     }
 
     static GameObject Active(string[] args)
     {
-        GameObject found = GameObject.Find(args[0]);
+        GameObject found = GameObject.Find(Word(args, 0));
         if (found == null)
         {
             bool exists = Engine.Objects.Any(o => o.name == args[0]);
-            throw new ArgumentException(args[0] + (exists ? " is inactive" : " is not in this scene"));
+            throw new Refused(args[0] + (exists ? " is inactive" : " is not in this scene"));
         }
         return found;
     }
@@ -183,7 +204,7 @@ public static class Host
                 return gameObject.GetComponent<RCC_CarControllerV3>();
             }
         }
-        throw new ArgumentException("no player car in this scene");
+        throw new Refused("no player car in this scene");
     }
 
     static void Click(GameObject target)
@@ -191,11 +212,11 @@ public static class Host
         Button button = target.GetComponent<Button>();
         if (button == null || !button.enabled)
         {
-            throw new ArgumentException(target.name + " is not a button");
+            throw new Refused(target.name + " is not a button");
         }
         if (!button.interactable)
         {
-            throw new ArgumentException(target.name + " is not interactable");
+            throw new Refused(target.name + " is not interactable");
         }
         EventSystem.current.SetSelectedGameObject(target);
         button.onClick.Invoke();
@@ -274,5 +295,15 @@ public static class Host
             default:
                 return null;
         }
+    }
+}
+
+/// <summary>
+/// A command that cannot be carried out, with the reason.
+/// </summary>
+public class Refused : Exception
+{
+    public Refused(string message) : base(message)
+    {
     }
 }

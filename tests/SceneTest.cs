@@ -36,9 +36,13 @@ public abstract class SceneTest : IDisposable
         game.speedtrap = null;
     }
 
+    /// <summary>
+    /// Fails the test when a script threw, as the engine logs it and goes on.
+    /// </summary>
     public void Dispose()
     {
         Console.SetOut(console);
+        Assert.DoesNotContain("Exception", Output.ToString());
         if (Directory.Exists(DataPath))
         {
             Directory.Delete(DataPath, true);

@@ -236,7 +236,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // As the engine does: the script's exception is logged and the frame goes on.
+                Debug.Log(e.InnerException);
             }
         }
 
