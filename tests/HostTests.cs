@@ -17,6 +17,7 @@ public class HostTests : SceneTest
         Run("click PrevBtn", "click PlayBtn", "wait 1", "click FreeModeBtn", "wait 4", "show", "look PlayerCar0");
         string driving = Output.ToString().Substring(garage.Length);
         Assert.Contains("scene GamePlay", driving);
+        Assert.False(GameManager.Instance.TrafficMode);
         Assert.Contains("  car PlayerCar0", driving);
         Assert.Contains("PlayerCar0 at (0.00, 0.00, 0.00) facing (0.00, 0.00, 0.00)", driving);
         Assert.Contains("material PlayerCar0_Body (Instance) RGBA(0.800, 0.100, 0.100, 1.000), texture PlayerCar0_Main, metallic 0", driving);

@@ -23,6 +23,7 @@ public class ConsoliAds
 
     public bool IsRewardedVideoAvailable(int sceneIndex)
     {
+        Console.WriteLine("Ads: rewarded video for " + sceneIndex + (loaded.Contains(sceneIndex) ? " is ready" : " is not ready"));
         return loaded.Contains(sceneIndex);
     }
 
