@@ -80,7 +80,6 @@ namespace UnityEngine
 
         public Material[] sharedMaterials
         {
-            get { return (Material[])shared.Clone(); }
             set { shared = (Material[])value.Clone(); instances = null; }
         }
 
@@ -164,12 +163,10 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get; private set; }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
     }
 
     public struct WheelHit
     {
-        public Vector3 point;
     }
 
     public class WheelCollider : Collider
@@ -183,7 +180,7 @@ namespace UnityEngine
 
         public bool GetGroundHit(out WheelHit hit)
         {
-            hit = new WheelHit { point = grounded ? transform.position : Vector3.zero };
+            hit = new WheelHit();
             return grounded;
         }
     }

@@ -87,7 +87,6 @@ namespace UnityEngine
         /// </summary>
         public static void Frame(float seconds)
         {
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += seconds;
@@ -397,7 +396,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
@@ -430,10 +428,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
-        Escape,
-        Space,
-        Return
+        Escape
     }
 
     public static class Input
@@ -496,11 +491,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         /// <summary>
@@ -520,11 +510,6 @@ namespace UnityEngine.SceneManagement
             AsyncOperation operation = new AsyncOperation();
             Engine.RequestLoad(sceneName, operation);
             return operation;
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.SceneName };
         }
     }
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
@@ -278,7 +276,6 @@ namespace UnityEngine
         }
 
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
 
         public static float Clamp01(float value)

@@ -254,14 +254,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
 
@@ -327,11 +319,8 @@ namespace UnityEngine
     [System.AttributeUsage(System.AttributeTargets.Field)]
     public class HeaderAttribute : System.Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 }
