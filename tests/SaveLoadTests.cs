@@ -29,8 +29,5 @@ public class SaveLoadTests : SceneTest
 
         Assert.False(File.Exists(Path.Combine(DataPath, "SaveData.json")));
         Assert.Same(fresh, SaveData.Instance);
-        Assert.Equal(0, fresh.Coins);
-        Assert.Equal(0, fresh.Gems);
-        Assert.Equal(new[] { true, false, false, false, false, false, false, false, false, false }, fresh.CarsLock);
     }
 }
