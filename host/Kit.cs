@@ -92,7 +92,7 @@ public static class Kit
 
     /// <summary>
     /// A car as both car scenes hold it: VinylWork and WheelsWork on the root; the controller with
-    /// its four wheels on child 0 (or on the root, when onRoot); a body renderer with the car's
+    /// its four wheels on child 0 (or on the root, when controllerOnRoot); a body renderer with the car's
     /// parts in distinct colours; an inactive underglow.
     /// </summary>
     public static GameObject Car(string name, int index, GameObject parent, bool controllerOnRoot)

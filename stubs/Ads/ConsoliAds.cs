@@ -23,8 +23,9 @@ public class ConsoliAds
 
     public bool IsRewardedVideoAvailable(int sceneIndex)
     {
-        Console.WriteLine("Ads: rewarded video for " + sceneIndex + (loaded.Contains(sceneIndex) ? " is ready" : " is not ready"));
-        return loaded.Contains(sceneIndex);
+        bool ready = loaded.Contains(sceneIndex);
+        Console.WriteLine("Ads: rewarded video for " + sceneIndex + (ready ? " is ready" : " is not ready"));
+        return ready;
     }
 
     public void ShowRewardedVideo(int sceneIndex)
