@@ -461,7 +461,7 @@ public class GSF_PlayerSelection : MonoBehaviour
                 }
             }
         }
-        else if (SaveData.Instance.CarData[index].MetalBoolHood)
+        if (SaveData.Instance.CarData[index].MetalBoolHood)
         {
             for (int i = 0; i < endStats.Count; i++)
             {
@@ -476,7 +476,7 @@ public class GSF_PlayerSelection : MonoBehaviour
                 }
             }
         }
-        else if (SaveData.Instance.CarData[index].MetalBoolRoof)
+        if (SaveData.Instance.CarData[index].MetalBoolRoof)
         {
             for (int i = 0; i < endStats.Count; i++)
             {

@@ -417,7 +417,7 @@ public class GamePlayWork : MonoBehaviour
             }
         }
         // Metal finish sets the texture, metallic 1 and the startClr tint, overwriting the colours
-        // set above; full body takes precedence over hood, then roof.
+        // set above; every saved part (full body, hood, roof) shows its own.
         if (SaveData.Instance.CarData[index].MetalBoolFullBody)
         {
             for (int i = 0; i < VinylMesh.Count; i++)
@@ -445,7 +445,7 @@ public class GamePlayWork : MonoBehaviour
                 }
             }
         }
-        else if(SaveData.Instance.CarData[index].MetalBoolHood)
+        if(SaveData.Instance.CarData[index].MetalBoolHood)
         {
             for (int i = 0; i < VinylMesh.Count; i++)
             {
@@ -462,7 +462,7 @@ public class GamePlayWork : MonoBehaviour
                 }
             }
         }
-        else if (SaveData.Instance.CarData[index].MetalBoolRoof)
+        if (SaveData.Instance.CarData[index].MetalBoolRoof)
         {
             for (int i = 0; i < VinylMesh.Count; i++)
             {

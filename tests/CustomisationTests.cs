@@ -239,6 +239,8 @@ public class CustomisationTests : SceneTest
         look.LED = Blue;
         look.MetalBoolHood = true;
         look.MetalHood = 5;
+        look.MetalBoolRoof = true;
+        look.MetalRoof = 6;
         look.ChamberVal = -3;
         look.SuspensionVal = 0.3f;
         SaveData.Instance.CarsLock[1] = true;
@@ -262,6 +264,7 @@ public class CustomisationTests : SceneTest
         Assert.Equal(Blue, Part(car, "_Shadow").color);
         Assert.Equal("Metal5", Part(car, "_Hood").GetTexture("_MainTex").name);
         Assert.Equal(1f, Part(car, "_Hood").GetFloat("_Metallic"));
+        Assert.Equal("Metal6", Part(car, "_Roof").GetTexture("_MainTex").name);
         Assert.Equal(new Color(0.85f, 0.85f, 0.9f), Part(car, "_Hood").color);
         foreach (RCC_WheelCollider wheel in Find(car).GetComponentsInChildren<RCC_WheelCollider>())
         {
