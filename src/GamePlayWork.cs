@@ -151,7 +151,7 @@ public class GamePlayWork : MonoBehaviour
      public void ReSpawn()
     {
         y = player.transform.eulerAngles.y;
-        if (GameManager.Instance.StuntLevel)
+        if (GameManager.Instance.StuntLevel && CheckPointScript.Instance != null)
         {
             if (CheckPointScript.Instance.current >= 1)
             {

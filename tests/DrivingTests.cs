@@ -253,10 +253,12 @@ public class DrivingTests : SceneTest
     }
 
     [Fact]
-    public void RespawnOutsideAStuntLevelLiftsTheCarAndStraightensIt()
+    public void RespawnOutsideARunningStuntLevelLiftsTheCarAndStraightensIt()
     {
         Save();
-        Start(Scenes.GamePlay);
+        StartLevel("Level3Zone");
+        Run("enter L3CP1Marker", "click LeaveBtn", "wait 0.1");
+        Assert.True(GameManager.Instance.StuntLevel);
         Find("PlayerCar0").transform.localRotation = Quaternion.Euler(0, 70, 90);
         Run("move 3 0 4", "click RespawnBtn");
 
