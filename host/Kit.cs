@@ -8,6 +8,12 @@ using UnityEngine.UI;
 /// </summary>
 public static class Kit
 {
+    /// <summary>
+    /// The screen the UI is laid out on, centred on the canvas: a panel slid beyond it is off the
+    /// screen, and its buttons cannot be tapped.
+    /// </summary>
+    public static readonly Vector2 ScreenSize = new Vector2(1920, 1080);
+
     public static GameObject Obj(string name, GameObject parent = null, bool active = true)
     {
         GameObject gameObject = new GameObject(name);

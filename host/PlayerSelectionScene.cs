@@ -103,10 +103,10 @@ public static class PlayerSelectionScene
             PrevBtn = Kit.Btn("PrevBtn", main, selection.Previous),
             NextBtn = Kit.Btn("NextBtn", main, selection.Next)
         };
-        GameObject modePanel = Kit.At("ModePanel", mode, 0, -1200, 0);
+        GameObject modePanel = Kit.At("ModePanel", mode, 0, -Kit.ScreenSize.y, 0);
         selection.ModeScreen = mode;
         selection.BgTo = Kit.At("ModePanelIn", mode, 0, 0, 0);
-        selection.BgFrom = Kit.At("ModePanelOut", mode, 0, -1200, 0);
+        selection.BgFrom = Kit.At("ModePanelOut", mode, 0, -Kit.ScreenSize.y, 0);
         selection.Selection_UI.PlayBtn = Kit.Btn("PlayBtn", main, selection.ModeSelection).GetComponent<Button>();
         selection.CustomizeBtn = Kit.Btn("CustomizeBtn", main, Kit.Hide(main), Kit.Show(customize), selection.UpdateCurrencyCustom);
         selection.UpgradeBtn = Kit.Btn("UpgradeBtn", main, Kit.Show(upgradeScreen), upgrade.UpdateClick, upgrade.UpdateText);
@@ -159,7 +159,7 @@ public static class PlayerSelectionScene
         Kit.Btn("MetalBtn", customize, Kit.Show(metalScreen));
         Kit.Btn("VinylBtn", customize, Kit.Show(vinylScreen));
         Kit.Btn("LEDBtn", customize, Kit.Hide(customize), Kit.Show(ledScreen), led.LEDBtn);
-        Kit.Btn("CustomizeBackBtn", customize, Kit.Hide(customize), Kit.Show(main));
+        Kit.Btn("CustomizeBackBtn", customize, Kit.Hide(customize), Kit.Show(main), selection.UpdateCurrencyMain);
 
         // Paint: child 0 slides, child 1 shows while a part is painted.
         paint.playerSelection = selection;
@@ -171,8 +171,8 @@ public static class PlayerSelectionScene
         paint.Paint = paintScreen;
         GameObject paintPanel = Kit.Obj("PaintPanel", paintScreen);
         GameObject paintPart = Kit.Obj("PaintPartPanel", paintScreen, false);
-        paint.BgPos = Kit.At("PaintPanelIn", paintScreen, -600, 0, 0);
-        paint.BgBackPos = Kit.At("PaintPanelOut", paintScreen, 0, 0, 0);
+        paint.BgPos = Kit.At("PaintPanelOut", paintScreen, -Kit.ScreenSize.x, 0, 0);
+        paint.BgBackPos = Kit.At("PaintPanelIn", paintScreen, 0, 0, 0);
         Kit.Btn("BodyPaintBtn", paintPanel, paint.FullBodyPaint);
         Kit.Btn("HoodPaintBtn", paintPanel, paint.HoodPaint);
         Kit.Btn("RoofPaintBtn", paintPanel, paint.RoofPaint);
@@ -187,7 +187,7 @@ public static class PlayerSelectionScene
         paint.PriceRoof = 400;
         paint.PriceRim = 300;
         paint.PriceCaliper = 200;
-        paint.ConfirmationScreen = Confirm("Paint", canvas, out paint.PriceText, out paint.BankTxt, paint.Yes, paint.No, out GameObject paintButtons);
+        paint.ConfirmationScreen = Confirm("Paint", canvas, out paint.PriceText, out paint.BankTxt, paint.No, out GameObject paintButtons, paint.Yes, selection.UpdateCurrencyCustom);
         paint.NotEnough = customNotEnough;
         paint.other = new[] { paintButtons };
 
@@ -197,8 +197,8 @@ public static class PlayerSelectionScene
         metal.MetalPlatnig = metalScreen;
         GameObject metalPanel = Kit.Obj("MetalPanel", metalScreen);
         GameObject metalPart = Kit.Obj("MetalPartPanel", metalScreen, false);
-        metal.BgPos = Kit.At("MetalPanelIn", metalScreen, -600, 0, 0);
-        metal.BgBackPos = Kit.At("MetalPanelOut", metalScreen, 0, 0, 0);
+        metal.BgPos = Kit.At("MetalPanelOut", metalScreen, -Kit.ScreenSize.x, 0, 0);
+        metal.BgBackPos = Kit.At("MetalPanelIn", metalScreen, 0, 0, 0);
         Kit.Btn("MetalBodyBtn", metalPanel, metal.FullBodyMetal);
         Kit.Btn("MetalHoodBtn", metalPanel, metal.HoodMetal);
         Kit.Btn("MetalRoofBtn", metalPanel, metal.RoofMetal);
@@ -214,7 +214,7 @@ public static class PlayerSelectionScene
         metal.MetalFullBodyPrice = 2000;
         metal.MetalHoodPrice = 800;
         metal.MetalRoofPrice = 800;
-        metal.ConfirmationScreen = Confirm("Metal", canvas, out metal.PriceText, out metal.BankTxt, metal.Yes, metal.No, out GameObject metalButtons);
+        metal.ConfirmationScreen = Confirm("Metal", canvas, out metal.PriceText, out metal.BankTxt, metal.No, out GameObject metalButtons, metal.Yes, selection.UpdateCurrencyCustom);
         metal.NotEnough = customNotEnough;
         metal.other = new[] { metalButtons };
 
@@ -230,8 +230,8 @@ public static class PlayerSelectionScene
         GameObject vinylPanel = Kit.Obj("VinylPanel", vinylScreen);
         vinyl.BackBtnObj = Kit.Btn("VinylScreenBackBtn", vinylScreen, Kit.Hide(vinylScreen));
         GameObject vinylPart = Kit.Obj("VinylPartPanel", vinylScreen, false);
-        vinyl.BgTo = Kit.At("VinylPanelIn", vinylScreen, -600, 0, 0);
-        vinyl.BgFrom = Kit.At("VinylPanelOut", vinylScreen, 0, 0, 0);
+        vinyl.BgTo = Kit.At("VinylPanelOut", vinylScreen, -Kit.ScreenSize.x, 0, 0);
+        vinyl.BgFrom = Kit.At("VinylPanelIn", vinylScreen, 0, 0, 0);
         Kit.Btn("PlainVinylBtn", vinylPanel, Kit.Show(vinylPart), vinyl.PlainVinyl);
         Kit.Btn("ColorfulVinylBtn", vinylPanel, Kit.Show(vinylPart), vinyl.ClrfulVinyl);
         Kit.Btn("CamoVinylBtn", vinylPanel, Kit.Show(vinylPart), vinyl.Camaflog);
@@ -246,7 +246,7 @@ public static class PlayerSelectionScene
         vinyl.VinylSimplePrice = 500;
         vinyl.VinylClrPrice = 700;
         vinyl.CamaflogPrice = 900;
-        vinyl.ConfirmationScreen = Confirm("Vinyl", canvas, out vinyl.PriceText, out vinyl.BankTxt, vinyl.Yes, vinyl.No, out GameObject vinylButtons);
+        vinyl.ConfirmationScreen = Confirm("Vinyl", canvas, out vinyl.PriceText, out vinyl.BankTxt, vinyl.No, out GameObject vinylButtons, vinyl.Yes, selection.UpdateCurrencyCustom);
         vinyl.NotEnough = customNotEnough;
         vinyl.other = new[] { vinylButtons };
 
@@ -266,7 +266,7 @@ public static class PlayerSelectionScene
         led.ApplyBtn = Kit.Hidden(Kit.Btn("LEDApplyBtn", ledScreen, led.Install));
         Kit.Btn("LEDBackBtn", ledScreen, led.BackBtn, Kit.Hide(ledScreen), Kit.Show(customize));
         led.LEDPrice = 1500;
-        led.ConfirmationScreen = Confirm("LED", canvas, out led.PriceText, out led.BankTxt, led.Yes, led.No, out GameObject ledButtons);
+        led.ConfirmationScreen = Confirm("LED", canvas, out led.PriceText, out led.BankTxt, led.No, out GameObject ledButtons, led.Yes, selection.UpdateCurrencyCustom);
         led.NotEnough = customNotEnough;
         led.other = new[] { ledButtons };
 
@@ -274,9 +274,9 @@ public static class PlayerSelectionScene
         upgrade.playerSelection = selection;
         upgrade.UpgradeScreen = upgradeScreen;
         Kit.Label("UpgradeTitle", upgradeScreen, "Upgrade");
-        GameObject upgradePanel = Kit.At("UpgradePanel", upgradeScreen, 800, 0, 0);
+        GameObject upgradePanel = Kit.At("UpgradePanel", upgradeScreen, Kit.ScreenSize.x, 0, 0);
         upgrade.BgTo = Kit.At("UpgradePanelIn", upgradeScreen, 0, 0, 0);
-        upgrade.BgFrom = Kit.At("UpgradePanelOut", upgradeScreen, 800, 0, 0);
+        upgrade.BgFrom = Kit.At("UpgradePanelOut", upgradeScreen, Kit.ScreenSize.x, 0, 0);
         upgrade.CoinsText = Kit.Label("UpgradeCoins", upgradePanel);
         upgrade.GemsText = Kit.Label("UpgradeGems", upgradePanel);
         upgrade.EngineLevel = Kit.Label("EngineLevel", upgradePanel);
@@ -297,13 +297,14 @@ public static class PlayerSelectionScene
         Kit.Btn("TransmissionBtn", upgradePanel, upgrade.TransClick);
         Kit.Btn("SuspensionBtn", upgradePanel, upgrade.SusClick);
         Kit.Btn("NitroBtn", upgradePanel, upgrade.NitroClick);
-        Kit.Btn("UpgradeBackBtn", upgradePanel, upgrade.BackBtn);
+        Kit.Btn("UpgradeBackBtn", upgradePanel, upgrade.BackBtn, selection.UpdateCurrencyMain);
     }
 
     /// <summary>
-    /// A confirmation dialog: price, balance, and the yes and no buttons under one holder.
+    /// A confirmation dialog: price, balance, and the yes and no buttons under one holder; yes runs
+    /// each of its calls in order.
     /// </summary>
-    static GameObject Confirm(string part, GameObject canvas, out Text price, out Text bank, UnityEngine.Events.UnityAction yes, UnityEngine.Events.UnityAction no, out GameObject buttons)
+    static GameObject Confirm(string part, GameObject canvas, out Text price, out Text bank, UnityEngine.Events.UnityAction no, out GameObject buttons, params UnityEngine.Events.UnityAction[] yes)
     {
         GameObject dialog = Kit.Obj(part + "Confirm", canvas, false);
         price = Kit.Label(part + "Price", dialog);

@@ -218,6 +218,10 @@ public static class Host
         {
             throw new Refused(target.name + " is not interactable");
         }
+        if (Math.Abs(target.transform.position.x) > Kit.ScreenSize.x / 2 || Math.Abs(target.transform.position.y) > Kit.ScreenSize.y / 2)
+        {
+            throw new Refused(target.name + " is off the screen");
+        }
         EventSystem.current.SetSelectedGameObject(target);
         button.onClick.Invoke();
     }

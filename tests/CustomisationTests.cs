@@ -38,6 +38,9 @@ public class CustomisationTests : SceneTest
         Assert.False(Shown("ColorPicker"));
         Assert.Equal(Find("CameraInit").transform.position, Find("GarageCamera").transform.position);
         Assert.Equal(Blue, Part("Car0", "_Body").color);
+        Assert.Equal("500", TextOf("CustomCoins"));
+        Run("click CustomizeBackBtn");
+        Assert.Equal("500", TextOf("MainCoins"));
     }
 
     [Fact]

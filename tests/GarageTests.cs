@@ -187,14 +187,14 @@ public class GarageTests : SceneTest
     {
         Save();
         Start(Scenes.PlayerSelection);
-        Run("click PlayBtn", "click FreeModeBtn");
+        Run("click PlayBtn", "wait 0.5", "click FreeModeBtn");
         Assert.Contains("interstitial shown for 1", Output.ToString());
         Assert.Contains("interstitial shown for 2", Output.ToString());
 
         Output.GetStringBuilder().Clear();
         SaveData.Instance.RemoveAds = true;
         Start(Scenes.PlayerSelection);
-        Run("click PlayBtn", "click FreeModeBtn");
+        Run("click PlayBtn", "wait 0.5", "click FreeModeBtn");
         Assert.DoesNotContain("interstitial", Output.ToString());
     }
 
@@ -207,9 +207,9 @@ public class GarageTests : SceneTest
         Run("click PlayBtn", "wait 0.5");
         Assert.Equal(0f, Find("ModePanel").transform.localPosition.y);
         Run("click ModeBackBtn", "wait 0.5");
-        Assert.Equal(-1200f, Find("ModePanel").transform.localPosition.y);
+        Assert.Equal(-Kit.ScreenSize.y, Find("ModePanel").transform.localPosition.y);
 
-        Run("click NextBtn", "click PlayBtn", "click TrafficModeBtn");
+        Run("click NextBtn", "click PlayBtn", "wait 0.5", "click TrafficModeBtn");
         Assert.True(Shown("LoadingScreen"));
         Run("wait 2.9");
         Assert.Equal(0f, Get<Slider>("FillBar").value);
@@ -234,15 +234,15 @@ public class GarageTests : SceneTest
     }
 
     [Fact]
-    public void ACarNotOwnedCannotBePlayed()
+    public void ALockedCarCannotBePlayedThroughTheModePanel()
     {
         Save();
         Start(Scenes.PlayerSelection);
 
-        Run("click NextBtn", "click PlayBtn", "wait 0.5");
+        Run("click NextBtn", "click FreeModeBtn", "wait 5");
 
-        Assert.Contains("PlayBtn is not interactable", Output.ToString());
-        Assert.Equal(-1200f, Find("ModePanel").transform.localPosition.y);
+        Assert.Contains("FreeModeBtn is off the screen", Output.ToString());
+        Assert.Equal("PlayerSelection", Engine.SceneName);
     }
 
     [Fact]
@@ -264,7 +264,6 @@ public class GarageTests : SceneTest
         Save(coins: 2000);
         Start(Scenes.PlayerSelection);
         Run("click UpgradeBtn", "wait 0.5");
-        Assert.Equal(0f, Find("UpgradePanel").transform.localPosition.x);
         Assert.Equal("500", TextOf("EnginePrice"));
         Assert.Equal("600", TextOf("NitroPrice"));
 
@@ -275,8 +274,9 @@ public class GarageTests : SceneTest
         Assert.Equal("1", TextOf("EngineLevel"));
         Assert.Equal("1000", TextOf("EnginePrice"));
         Assert.Equal("1500", TextOf("UpgradeCoins"));
-        Run("click UpgradeBackBtn", "wait 0.5");
-        Assert.Equal(800f, Find("UpgradePanel").transform.localPosition.x);
+        Run("click UpgradeBackBtn", "wait 0.5", "click EngineBtn");
+        Assert.Equal(1500, Saved().Coins);
+        Assert.Equal("1500", TextOf("MainCoins"));
 
         Start(Scenes.PlayerSelection);
         Run("click UpgradeBtn");
@@ -288,7 +288,7 @@ public class GarageTests : SceneTest
     {
         Save(coins: 5000).CarData[0].TurboIndex = 10;
         Start(Scenes.PlayerSelection);
-        Run("click UpgradeBtn", "click TurboBtn");
+        Run("click UpgradeBtn", "wait 0.5", "click TurboBtn");
         Assert.Equal(5000, SaveData.Instance.Coins);
         Assert.Equal(10, SaveData.Instance.CarData[0].TurboIndex);
         Assert.False(Shown("NotEnough"));
