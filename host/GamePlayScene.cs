@@ -105,7 +105,7 @@ public static class GamePlayScene
         {
             int level = i + 1;
             LevelStartScript zone = Kit.At("Level" + level + "Zone", work.LevelStartPoints, 50 * level, 0, 0).AddComponent<LevelStartScript>();
-            zone.gameObject.AddComponent<Collider>().isTrigger = true;
+            zone.gameObject.AddComponent<Collider>();
             zone.LevelStartScreen = work.LevelStartScreen;
             zone.header = new Sprite(kinds[i] + "Header");
             zone.reward = new Sprite(kinds[i] + "Reward");
@@ -128,7 +128,7 @@ public static class GamePlayScene
                 GameObject marker = Kit.Obj("L" + level + "CP" + c + "Marker", point);
                 marker.AddComponent<LookAtPlayer>();
                 marker.AddComponent<CollisionCheck>().GP = work;
-                marker.AddComponent<Collider>().isTrigger = true;
+                marker.AddComponent<Collider>();
             }
         }
 
@@ -136,7 +136,7 @@ public static class GamePlayScene
         work.SpeedCams = Kit.Obj("SpeedCams");
         GameObject trap = Kit.At("SpeedTrap1", work.SpeedCams, 0, 0, 200);
         trap.AddComponent<SpeedTrap>().GP = work;
-        trap.AddComponent<Collider>().isTrigger = true;
+        trap.AddComponent<Collider>();
         Kit.Renderer(trap, Kit.Mat("SpeedCam", Color.white));
         Kit.Obj("SpeedTrap1Flash", trap, false);
         work.Ramps = Kit.Obj("Ramps");
@@ -155,7 +155,7 @@ public static class GamePlayScene
             GemScript gem = Kit.At("Gem" + i, work.OtherElements, 10 * i, 1, 20).AddComponent<GemScript>();
             gem.GemScreen = gemScreen;
             gem.gameObject.AddComponent<AudioSource>();
-            gem.gameObject.AddComponent<Collider>().isTrigger = true;
+            gem.gameObject.AddComponent<Collider>();
             Kit.Renderer(gem.gameObject, Kit.Mat("Gem", new Color(0.2f, 0.9f, 1f)));
         }
         Kit.At("GravityZone", work.OtherElements, 0, 5, 300).AddComponent<GravityZone>();

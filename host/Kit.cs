@@ -39,9 +39,9 @@ public static class Kit
         return label;
     }
 
-    public static Image Picture(string name, GameObject parent, bool active = true)
+    public static Image Picture(string name, GameObject parent)
     {
-        return Obj(name, parent, active).AddComponent<Image>();
+        return Obj(name, parent).AddComponent<Image>();
     }
 
     /// <summary>

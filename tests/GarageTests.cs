@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,7 +8,8 @@ public class GarageTests : SceneTest
     [Fact]
     public void SplashLoadsProgressStartsAnalyticsAndGoesOnToTheGarage()
     {
-        Save(coins: 77);
+        Save(coins: 77).CarData[2].FullBody = new Color(0.1f, 0.2f, 0.3f);
+        SaveData.Instance.CarsLock[4] = true;
         GSF_SaveLoad.SaveProgress();
         SaveData.Instance = null;
         GameManager.Instance.Initialized = false;
@@ -15,6 +17,8 @@ public class GarageTests : SceneTest
         Start(Scenes.SplashScreen);
 
         Assert.Equal(77, SaveData.Instance.Coins);
+        Assert.Equal(new Color(0.1f, 0.2f, 0.3f), SaveData.Instance.CarData[2].FullBody);
+        Assert.Equal(new[] { true, false, false, false, true, false, false, false, false, false }, SaveData.Instance.CarsLock);
         Assert.Contains("Analytics: initialized", Output.ToString());
         Run("wait 1.9");
         Assert.Equal("SplashScreen", Engine.SceneName);
@@ -28,7 +32,8 @@ public class GarageTests : SceneTest
         Start(Scenes.SplashScreen);
         Start(Scenes.SplashScreen);
 
-        Assert.Contains(LocalNotification.Scheduled[1], Get<NotificationScript>("Notifications").Notifications);
+        string scheduled = Output.ToString().Split('\n').Last(line => line.StartsWith("Notification 1 every "));
+        Assert.Contains(Get<NotificationScript>("Notifications").Notifications, message => scheduled.TrimEnd().EndsWith(": " + message));
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Output.ToString(), "Notification 1 cancelled").Count);
     }
 

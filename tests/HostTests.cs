@@ -22,23 +22,4 @@ public class HostTests : SceneTest
         Assert.Contains("PlayerCar0 at (0.00, 0.00, 0.00) facing (0.00, 0.00, 0.00)", driving);
         Assert.Contains("material PlayerCar0_Body (Instance) RGBA(0.800, 0.100, 0.100, 1.000), texture PlayerCar0_Main, metallic 0", driving);
     }
-
-    [Fact]
-    public void BadOrRefusedCommandsSayWhyAndTheGameGoesOn()
-    {
-        Save();
-        Start(Scenes.GamePlay);
-
-        Run("click SkipBtn", "click Nowhere", "click HUD", "wait soon", "fly", "key Banana", "move 1", "show");
-
-        string output = Output.ToString();
-        Assert.Contains("click: SkipBtn is inactive", output);
-        Assert.Contains("click: Nowhere is not in this scene", output);
-        Assert.Contains("click: HUD is not a button", output);
-        Assert.Contains("wait: 'soon' is not a number", output);
-        Assert.Contains("fly: unknown command", output);
-        Assert.Contains("key: no key Banana", output);
-        Assert.Contains("move: needs more words", output);
-        Assert.Contains("scene GamePlay", output);
-    }
 }

@@ -59,7 +59,7 @@ public class WorldTests : SceneTest
         Save();
         Start(Scenes.GamePlay);
         Transform windmill = Find("Windmill").transform;
-        windmill.localRotation = Quaternion.identity;
+        windmill.localRotation = Quaternion.Euler(0, 0, 0);
 
         Run("wait 1");
         Assert.Equal(90f, windmill.eulerAngles.y, 1);

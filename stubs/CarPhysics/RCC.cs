@@ -28,11 +28,7 @@ public class RCC_Settings
 {
     public enum BehaviorType
     {
-        Simulator,
-        Racing,
-        SemiArcade,
         Drift,
-        Fun,
         Custom
     }
 
@@ -43,7 +39,7 @@ public class RCC_Settings
         get { return instance ?? (instance = new RCC_Settings()); }
     }
 
-    public BehaviorType behaviorType = BehaviorType.Simulator;
+    public BehaviorType behaviorType;
 }
 
 public class RCC_Camera : MonoBehaviour

@@ -42,7 +42,7 @@ namespace UnityEngine
             this.name = name;
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             name = source.name;
             color = source.color;
@@ -117,10 +117,7 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
+        Impulse
     }
 
     public class Rigidbody : Component
@@ -129,30 +126,17 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1f;
 
+        /// <summary>
+        /// An impulse, the only mode the game uses: velocity changes by force / mass.
+        /// </summary>
         public void AddForce(float x, float y, float z, ForceMode mode)
         {
-            Vector3 force = new Vector3(x, y, z);
-            switch (mode)
-            {
-                case ForceMode.Impulse:
-                    velocity = velocity + force / mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    velocity = velocity + force;
-                    break;
-                case ForceMode.Force:
-                    velocity = velocity + force * (Time.fixedDeltaTime / mass);
-                    break;
-                default:
-                    velocity = velocity + force * Time.fixedDeltaTime;
-                    break;
-            }
+            velocity = velocity + new Vector3(x, y, z) / mass;
         }
     }
 
     public class Collider : Component
     {
-        public bool isTrigger;
     }
 
     public class Collision

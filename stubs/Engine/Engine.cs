@@ -269,7 +269,7 @@ namespace UnityEngine
             get { return objects.ToArray(); }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
@@ -278,7 +278,6 @@ namespace UnityEngine
             Routine routine = new Routine(owner, body);
             routines.Add(routine);
             routine.Step();
-            return routine.handle;
         }
 
         internal static void StopCoroutines(Behaviour owner)
@@ -288,7 +287,6 @@ namespace UnityEngine
                 if (routine.owner == owner)
                 {
                     routine.done = true;
-                    routine.handle.done = true;
                 }
             }
         }
@@ -296,8 +294,7 @@ namespace UnityEngine
         class Routine
         {
             public readonly Behaviour owner;
-            public readonly Coroutine handle = new Coroutine();
-            readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+            readonly IEnumerator body;
             object waitingFor;
             double resumeAt;
             public bool done;
@@ -305,7 +302,7 @@ namespace UnityEngine
             public Routine(Behaviour owner, IEnumerator body)
             {
                 this.owner = owner;
-                stack.Push(body);
+                this.body = body;
             }
 
             public bool Ready()
@@ -318,8 +315,6 @@ namespace UnityEngine
                         return Time.realtimeSinceStartup >= resumeAt - 1e-6;
                     case AsyncOperation operation:
                         return operation.isDone;
-                    case Coroutine other:
-                        return other.done;
                     default:
                         return true;
                 }
@@ -327,46 +322,25 @@ namespace UnityEngine
 
             public void Step()
             {
-                while (stack.Count > 0)
+                if (!body.MoveNext())
                 {
-                    IEnumerator top = stack.Peek();
-                    if (!top.MoveNext())
-                    {
-                        stack.Pop();
-                        continue;
-                    }
-                    waitingFor = top.Current;
-                    if (waitingFor is IEnumerator nested)
-                    {
-                        stack.Push(nested);
-                        continue;
-                    }
-                    if (waitingFor is WaitForSeconds seconds)
-                    {
-                        resumeAt = Time.time + seconds.seconds;
-                    }
-                    else if (waitingFor is WaitForSecondsRealtime realtime)
-                    {
-                        resumeAt = Time.realtimeSinceStartup + realtime.seconds;
-                    }
+                    done = true;
                     return;
                 }
-                done = true;
-                handle.done = true;
+                waitingFor = body.Current;
+                if (waitingFor is WaitForSeconds seconds)
+                {
+                    resumeAt = Time.time + seconds.seconds;
+                }
+                else if (waitingFor is WaitForSecondsRealtime realtime)
+                {
+                    resumeAt = Time.realtimeSinceStartup + realtime.seconds;
+                }
             }
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class Coroutine : YieldInstruction
-    {
-        internal bool done;
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -376,7 +350,7 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
+    public class WaitForSecondsRealtime
     {
         internal readonly float seconds;
 
@@ -386,10 +360,10 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
+        internal bool isDone;
     }
 
     public static class Time
@@ -397,15 +371,13 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float time { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
+        internal static float time;
+        internal static float realtimeSinceStartup;
     }
 
     public enum RuntimePlatform
     {
-        WindowsEditor,
-        Android,
-        IPhonePlayer
+        Android
     }
 
     public static class Application

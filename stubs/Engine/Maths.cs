@@ -37,9 +37,9 @@ namespace UnityEngine
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+        internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
-        public Vector3 normalized
+        internal Vector3 normalized
         {
             get
             {
@@ -53,7 +53,7 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static Vector3 Cross(Vector3 a, Vector3 b)
+        internal static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
@@ -71,9 +71,9 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        internal float x, y, z, w;
 
-        public Quaternion(float x, float y, float z, float w)
+        internal Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
             this.y = y;
@@ -81,9 +81,9 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+        internal static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        internal static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
             double half = angle * Mathf.Deg2Rad / 2;
@@ -96,7 +96,7 @@ namespace UnityEngine
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
 
-        public static Quaternion Euler(Vector3 euler)
+        internal static Quaternion Euler(Vector3 euler)
         {
             return Euler(euler.x, euler.y, euler.z);
         }
@@ -123,7 +123,7 @@ namespace UnityEngine
             return degrees >= 359.9995f ? 0f : degrees;
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
@@ -243,7 +243,7 @@ namespace UnityEngine
 
     public struct Color32
     {
-        public byte r, g, b, a;
+        internal byte r, g, b, a;
 
         public Color32(byte r, byte g, byte b, byte a)
         {
@@ -256,8 +256,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Deg2Rad = (float)(Math.PI / 180);
-        public const float Rad2Deg = (float)(180 / Math.PI);
+        internal const float Deg2Rad = (float)(Math.PI / 180);
+        internal const float Rad2Deg = (float)(180 / Math.PI);
 
         /// <summary>
         /// Rounds to the nearest whole number, a half to the even one: 2.5 gives 2, 3.5 gives 4.
@@ -278,7 +278,7 @@ namespace UnityEngine
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
 
-        public static float Clamp01(float value)
+        internal static float Clamp01(float value)
         {
             return value < 0f ? 0f : value > 1f ? 1f : value;
         }

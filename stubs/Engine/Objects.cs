@@ -133,7 +133,7 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>() where T : class
+        internal T GetComponentInParent<T>() where T : class
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
@@ -173,7 +173,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() where T : class
@@ -186,19 +185,9 @@ namespace UnityEngine
             return gameObject.GetComponentsInChildren<T>();
         }
 
-        public void GetComponentsInChildren<T>(List<T> result) where T : class
-        {
-            gameObject.GetComponentsInChildren(result);
-        }
-
         public T GetComponentInParent<T>() where T : class
         {
             return gameObject.GetComponentInParent<T>();
-        }
-
-        public bool CompareTag(string value)
-        {
-            return gameObject.CompareTag(value);
         }
     }
 
@@ -212,7 +201,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value, true); }
         }
 
         public void SetParent(Transform value, bool worldPositionStays)
@@ -251,11 +239,9 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)
         {
@@ -300,9 +286,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartCoroutine(this, routine);
+            Engine.StartCoroutine(this, routine);
         }
 
         public void StopAllCoroutines()

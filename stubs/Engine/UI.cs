@@ -5,24 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            listeners.Add(call);
-        }
-
-        public void Invoke()
-        {
-            foreach (UnityAction call in listeners.ToArray())
-            {
-                call();
-            }
-        }
-    }
 }
 
 namespace UnityEngine.EventSystems
@@ -88,8 +70,22 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
-        public class ButtonClickedEvent : Events.UnityEvent
+        public class ButtonClickedEvent
         {
+            readonly List<Events.UnityAction> listeners = new List<Events.UnityAction>();
+
+            public void AddListener(Events.UnityAction call)
+            {
+                listeners.Add(call);
+            }
+
+            public void Invoke()
+            {
+                foreach (Events.UnityAction call in listeners.ToArray())
+                {
+                    call();
+                }
+            }
         }
     }
 }

@@ -10,26 +10,19 @@ namespace DG.Tweening
 {
     public enum RotateMode
     {
-        Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        Fast
     }
 
-    public class Tween
+    public class Tweener
     {
         internal float duration, elapsed;
         internal Action<float> apply;
     }
 
-    public class Tweener : Tween
-    {
-    }
-
-    public class TweenRunner : MonoBehaviour
+    class TweenRunner : MonoBehaviour
     {
         static TweenRunner runner;
-        readonly List<Tween> tweens = new List<Tween>();
+        readonly List<Tweener> tweens = new List<Tweener>();
 
         internal static Tweener Run(float duration, Action<float> apply)
         {
@@ -44,7 +37,7 @@ namespace DG.Tweening
 
         void Update()
         {
-            foreach (Tween tween in tweens.ToArray())
+            foreach (Tweener tween in tweens.ToArray())
             {
                 tween.elapsed += Time.deltaTime;
                 float t = tween.duration <= 0 ? 1f : Mathf.Clamp01(tween.elapsed / tween.duration);
@@ -65,7 +58,7 @@ namespace DG.Tweening
             return TweenRunner.Run(duration, t => target.localPosition = t >= 1f ? endValue : start + (endValue - start) * t);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             float start = target.localPosition.y;
             return TweenRunner.Run(duration, t =>
