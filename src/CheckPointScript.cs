@@ -36,6 +36,11 @@ public class CheckPointScript : MonoBehaviour
 
     private void OnDisable()
     {
+        // Only the instance that won OnEnable resets its checkpoints and frees the slot.
+        if (Instance != this)
+        {
+            return;
+        }
         current = 0;
         for (int i = 0; i < checkpoints.Length; i++)
         {

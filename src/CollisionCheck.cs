@@ -31,10 +31,9 @@ public class CollisionCheck : MonoBehaviour
             }
             else if (GetComponentInParent<CheckPointScript>().current == GetComponentInParent<CheckPointScript>().checkpoints.Length)
             {
-                // On a drift level, the last checkpoint counts as a win only if the drift bar is
-                // completely full, meaning the level's drift total was reached. Otherwise the
-                // level is lost.
-                if(GameManager.Instance.DriftLevel && GP.driftMeter.transform.GetChild(0).GetComponent<Image>().fillAmount != 1)
+                // On a drift level, the last checkpoint counts as a win only if the level's drift
+                // total was reached, counting a drift still under way. Otherwise the level is lost.
+                if(GameManager.Instance.DriftLevel && GP.player.GetComponent<CarScript>().TotalDrift + GP.player.GetComponent<CarScript>().DriftMeters < GameManager.Instance.LevelDrift)
                 {
                     GetComponentInParent<CheckPointScript>().checkpoints[GetComponentInParent<CheckPointScript>().current - 1].gameObject.SetActive(false);
                     GameManager.Instance.GameLoose(0);

@@ -426,8 +426,8 @@ public class GSF_PlayerSelection : MonoBehaviour
                 {
                     if (endStats[i].materials[z].name.Contains("_Wheels"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[SaveData.Instance.CarData[index].wheelModelIndex].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
-                        endStats[i].materials[z].SetTexture("_BumpMap", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[SaveData.Instance.CarData[index].wheelModelIndex].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
+                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
+                        endStats[i].materials[z].SetTexture("_BumpMap", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
                     }
                 }
             }

@@ -171,9 +171,8 @@ public class GamePlayWork : MonoBehaviour
             temp = player.transform.position;
             temp.y = temp.y + 1;
             player.transform.position = temp;
-            // Rotation is set to zero on every axis, so the car is turned to face world forward
-            // rather than keeping its heading.
-            player.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            // Pitch and roll are set to zero, and the car keeps its heading y.
+            player.transform.localRotation = Quaternion.Euler(0, y, 0);
         }
     }
 
@@ -410,8 +409,8 @@ public class GamePlayWork : MonoBehaviour
                 {
                     if (VinylMesh[i].materials[j].name.Contains("_Wheels"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().wheels[SaveData.Instance.CarData[index].wheelModelIndex].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
-                        VinylMesh[i].materials[j].SetTexture("_BumpMap", PlayerCars[index].GetComponent<WheelsWork>().wheels[SaveData.Instance.CarData[index].wheelModelIndex].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
+                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
+                        VinylMesh[i].materials[j].SetTexture("_BumpMap", PlayerCars[index].GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
                     }
                 }
             }

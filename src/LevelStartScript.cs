@@ -47,6 +47,7 @@ public class LevelStartScript : MonoBehaviour
     {
         if (col.gameObject.CompareTag("Player"))
         {
+            StopAllCoroutines();
             // Depends on the panel's child order: the header image is on child 0's first child,
             // reward on child 1 and description on child 3.
             LevelStartScreen.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite = header;
@@ -76,12 +77,16 @@ public class LevelStartScript : MonoBehaviour
 
     /// <summary>
     /// Clears only the level-type flags, five seconds after leaving, while level, reward and drift
-    /// value are kept. Coroutines from earlier exits can still fire after a new zone has set its
-    /// flags.
+    /// value are kept. Entering this zone again stops it, and once another zone has set its level
+    /// its flags are left alone.
     /// </summary>
     IEnumerator BoolFalse()
     {
         yield return new WaitForSeconds(5f);
+        if (GameManager.Instance.CurrentLevel != Level)
+        {
+            yield break;
+        }
 
         GameManager.Instance.DriftLevel = false;
         GameManager.Instance.StuntLevel = false;

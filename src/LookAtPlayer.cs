@@ -12,10 +12,11 @@ public class LookAtPlayer : MonoBehaviour
     void Update()
     {
         // Searches again whenever the target is missing or inactive, which lets it pick up a
-        // swapped car. The search costs a scene scan on every such frame.
+        // swapped car. The search costs a scene scan on every such frame, and finds none while
+        // no car is active.
         if ((LookAtObject == null) || (LookAtObject.gameObject.activeSelf == false))
         {
-            LookAtObject = FindObjectOfType<RCC_CarControllerV3>().transform;
+            LookAtObject = FindObjectOfType<RCC_CarControllerV3>()?.transform;
         }
         else
         {

@@ -212,6 +212,7 @@ public class MetalWork : MonoBehaviour
 
             // Each step scrolls the list by 99 local units, one row per finish. Three presses up
             // from index 0 move it 297 up.
+            LayOut.transform.DOComplete();
             LayOut.transform.DOLocalMoveY(LayOut.transform.localPosition.y + 99, 0.5f);
         }
     }
@@ -285,6 +286,7 @@ public class MetalWork : MonoBehaviour
                 }
             }
 
+            LayOut.transform.DOComplete();
             LayOut.transform.DOLocalMoveY(LayOut.transform.localPosition.y - 99, 0.5f);
         }
     }

@@ -415,10 +415,11 @@ public class PaintWork : MonoBehaviour
                 {
                     if (mrList[i].materials[j].name.Contains("_Hood"))
                     {
-                        // Only the hood's own metal flag is checked here.
-                        if (SaveData.Instance.CarData[index].MetalBoolHood)
+                        // The hood's own metal finish shows first, then the full-body one, as in
+                        // the garage's saved look.
+                        if (SaveData.Instance.CarData[index].MetalBoolHood || SaveData.Instance.CarData[index].MetalBoolFullBody)
                         {
-                            mrList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalHood]);
+                            mrList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalBoolHood ? SaveData.Instance.CarData[index].MetalHood : SaveData.Instance.CarData[index].MetalFullBody]);
                             mrList[i].materials[j].SetFloat("_Metallic", 1f);
                             mrList[i].materials[j].color = this.gameObject.GetComponent<MetalWork>().startClr;
                         }
@@ -440,9 +441,9 @@ public class PaintWork : MonoBehaviour
                 {
                     if (mrList[i].materials[j].name.Contains("_Roof"))
                     {
-                        if (SaveData.Instance.CarData[index].MetalBoolRoof)
+                        if (SaveData.Instance.CarData[index].MetalBoolRoof || SaveData.Instance.CarData[index].MetalBoolFullBody)
                         {
-                            mrList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalRoof]);
+                            mrList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalBoolRoof ? SaveData.Instance.CarData[index].MetalRoof : SaveData.Instance.CarData[index].MetalFullBody]);
                             mrList[i].materials[j].SetFloat("_Metallic", 1f);
                             mrList[i].materials[j].color = this.gameObject.GetComponent<MetalWork>().startClr;
                         }

@@ -14,8 +14,8 @@ class RotatableObject : MonoBehaviour
         if (angleX > 0 | angleY > 0 | angleZ > 0)
         {
             thistransform.Rotate(Vector3.up, angleY * Time.deltaTime);
-            thistransform.Rotate(Vector3.forward, angleX * Time.deltaTime);
-            thistransform.Rotate(Vector3.right, angleZ * Time.deltaTime);
+            thistransform.Rotate(Vector3.forward, angleZ * Time.deltaTime);
+            thistransform.Rotate(Vector3.right, angleX * Time.deltaTime);
         }
     }
 }

@@ -109,7 +109,10 @@ public class VinylScreenWork : MonoBehaviour
 			CostBtn.SetActive (true);
 			ApplyBtn.SetActive (true);
 		}
-        // Browsing starts from the first texture, so the arrow limits of 0 and 7 apply from here.
+        // Browsing starts from the first texture, and the list moves back to its first row, so the
+        // arrow limits of 0 and 7 apply from here.
+        SimpleLayout.transform.DOComplete();
+        SimpleLayout.transform.DOLocalMoveY(SimpleLayout.transform.localPosition.y - count * 99f, 0.5f);
         count = 0;
         VinylScreen.transform.GetChild(0).DOLocalMove(BgTo.transform.localPosition, 0.5f);
         // The free camera is switched off first, so it does not fight the tween that moves the
@@ -159,6 +162,8 @@ public class VinylScreenWork : MonoBehaviour
 			CostBtn.SetActive (true);
 			ApplyBtn.SetActive (true);
 		}
+        SimpleLayout.transform.DOComplete();
+        SimpleLayout.transform.DOLocalMoveY(SimpleLayout.transform.localPosition.y - count * 99f, 0.5f);
         count = 0;
         VinylScreen.transform.GetChild(0).DOLocalMove(BgTo.transform.localPosition, 0.5f);
         Cameraa.GetComponent<GenericMoveCamera>().enabled = false;
@@ -198,6 +203,8 @@ public class VinylScreenWork : MonoBehaviour
 			CostBtn.SetActive (true);
 			ApplyBtn.SetActive (true);
 		}
+        SimpleLayout.transform.DOComplete();
+        SimpleLayout.transform.DOLocalMoveY(SimpleLayout.transform.localPosition.y - count * 99f, 0.5f);
         count = 0;
         VinylScreen.transform.GetChild(0).DOLocalMove(BgTo.transform.localPosition, 0.5f);
         Cameraa.GetComponent<GenericMoveCamera>().enabled = false;
@@ -299,6 +306,7 @@ public class VinylScreenWork : MonoBehaviour
             // The thumbnail list moves 99 units for each step, and ArrowDown moves it back by the
             // same amount, so the list stays level with count. Three steps up from the start puts
             // it 297 above its start.
+            SimpleLayout.transform.DOComplete();
             SimpleLayout.transform.DOLocalMoveY((SimpleLayout.transform.localPosition.y + 99f), 0.5f);
         }
         else
@@ -372,6 +380,7 @@ public class VinylScreenWork : MonoBehaviour
                     }
                 }
             }
+            SimpleLayout.transform.DOComplete();
             SimpleLayout.transform.DOLocalMoveY((SimpleLayout.transform.localPosition.y - 99f), 0.5f);
         }
         else
@@ -443,9 +452,6 @@ public class VinylScreenWork : MonoBehaviour
                         meshList[i].materials[j].color = SaveData.Instance.CarData[index].SimpleVinylColor;
 
                         meshList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[playerSelection.current].PlayerObject.GetComponent<VinylWork>().CarVinyls.Simple[SaveData.Instance.CarData[index].SimpleIndex]);
-                        // The return ends the whole method, so only the first "_vinyl" material
-                        // found is restored.
-                        return;
                     }
                 }
             }
@@ -464,7 +470,6 @@ public class VinylScreenWork : MonoBehaviour
                         meshList[i].materials[j].color = SaveData.Instance.CarData[index].ColorfulVinylColor;
 
                         meshList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[playerSelection.current].PlayerObject.GetComponent<VinylWork>().CarVinyls.Colorful[SaveData.Instance.CarData[index].ColorfulIndex]);
-                        return;
                     }
                 }
             }
@@ -483,7 +488,6 @@ public class VinylScreenWork : MonoBehaviour
                         meshList[i].materials[j].color = SaveData.Instance.CarData[index].CamaflogVinylColor;
 
                         meshList[i].materials[j].SetTexture("_MainTex", playerSelection.Players[playerSelection.current].PlayerObject.GetComponent<VinylWork>().CarVinyls.Camaflog[SaveData.Instance.CarData[index].CamaflogIndex]);
-                        return;
                     }
                 }
             }
@@ -505,7 +509,6 @@ public class VinylScreenWork : MonoBehaviour
                         // With no saved decal, the texture is cleared and the material is made
                         // fully transparent.
                         meshList[i].materials[j].SetTexture("_MainTex", null);
-                        return;
                     }
                 }
             }

@@ -64,6 +64,13 @@ public class CustomisationTests : SceneTest
         Assert.Equal(Red, Part("Car0", "_Hood").color);
         Assert.False(Shown("PaintPartPanel"));
         Assert.True(Get<Assets.Elenesski.Camera.Utilities.GenericMoveCamera>("GarageCamera").enabled);
+
+        SaveData.Instance.CarData[0].MetalBoolFullBody = true;
+        SaveData.Instance.CarData[0].MetalFullBody = 3;
+        Run("wait 0.5", "click HoodPaintBtn", "pick 0 1 0", "click PaintBackBtn", "wait 0.5", "click RoofPaintBtn", "pick 0 1 0", "click PaintBackBtn");
+        Assert.Equal("Metal3", Part("Car0", "_Hood").GetTexture("_MainTex").name);
+        Assert.Equal(1f, Part("Car0", "_Hood").GetFloat("_Metallic"));
+        Assert.Equal("Metal3", Part("Car0", "_Roof").GetTexture("_MainTex").name);
     }
 
     [Fact]
@@ -97,7 +104,9 @@ public class CustomisationTests : SceneTest
         Run("click CustomizeBtn", "click MetalBtn", "click MetalBodyBtn", "click MetalDownBtn", "wait 0.5");
         Assert.Equal(0f, Find("MetalLayout").transform.localPosition.y);
 
-        for (int i = 0; i < 8; i++)
+        Run("click MetalUpBtn", "click MetalUpBtn", "wait 0.5");
+        Assert.Equal(2 * 99f, Find("MetalLayout").transform.localPosition.y, 3);
+        for (int i = 0; i < 6; i++)
         {
             Run("click MetalUpBtn", "wait 0.5");
         }
@@ -172,6 +181,7 @@ public class CustomisationTests : SceneTest
     {
         Save().Premium = true;
         Start(Scenes.PlayerSelection);
+        Kit.Renderer(Kit.Obj("Car0RearDecal", Find("Car0")), Kit.Mat("Car0_vinyl", Color.clear));
         Run("click CustomizeBtn", "click VinylBtn", "click CamoVinylBtn", "click VinylDownBtn");
         Assert.False(Shown("VinylDownBtn"));
         for (int i = 0; i < 8; i++)
@@ -180,17 +190,21 @@ public class CustomisationTests : SceneTest
         }
         Assert.False(Shown("VinylUpBtn"));
         Assert.Equal("Camo7", Part("Car0", "_vinyl").GetTexture("_MainTex").name);
+        Run("wait 0.5");
+        Assert.Equal(7 * 99f, Find("VinylLayout").transform.localPosition.y, 3);
 
         Run("click VinylBackBtn");
-        Assert.Null(Part("Car0", "_vinyl").GetTexture("_MainTex"));
-        Assert.Equal(0f, Part("Car0", "_vinyl").color.a);
+        Assert.Null(Part("Car0RearDecal", "_vinyl").GetTexture("_MainTex"));
+        Assert.Equal(0f, Part("Car0RearDecal", "_vinyl").color.a);
 
         SaveData.Instance.CarData[0].SimpleVinyl = true;
         SaveData.Instance.CarData[0].SimpleIndex = 5;
         SaveData.Instance.CarData[0].SimpleVinylColor = Green;
-        Run("click PlainVinylBtn", "click VinylBackBtn");
+        Run("wait 0.5", "click PlainVinylBtn", "wait 0.5");
+        Assert.Equal(0f, Find("VinylLayout").transform.localPosition.y, 3);
+        Run("click VinylBackBtn");
         Assert.Equal("Simple5", Part("Car0", "_vinyl").GetTexture("_MainTex").name);
-        Assert.Equal(Green, Part("Car0", "_vinyl").color);
+        Assert.Equal(Green, Part("Car0RearDecal", "_vinyl").color);
     }
 
     [Fact]

@@ -56,6 +56,9 @@ public class DrivingTests : SceneTest
         Run("wait 0.2");
         Assert.False(GameManager.Instance.DriftLevel);
         Assert.Equal(2, GameManager.Instance.CurrentLevel);
+
+        Run("enter Level2Zone", "exit Level2Zone", "enter Level3Zone", "exit Level3Zone", "enter Level3Zone", "wait 5.1");
+        Assert.True(GameManager.Instance.StuntLevel);
     }
 
     [Fact]
@@ -131,7 +134,7 @@ public class DrivingTests : SceneTest
     }
 
     [Fact]
-    public void ADriftLevelIsLostAtTheLastCheckpointUnlessTheDriftBarIsFull()
+    public void ADriftLevelIsLostAtTheLastCheckpointUnlessItsDriftIsReached()
     {
         Save();
         StartLevel("Level2Zone");
@@ -143,6 +146,10 @@ public class DrivingTests : SceneTest
         Run("car 30 1 1", "move 0 0 101", "car 30 0 1", "wait 0.2");
         Assert.Equal(1f, Get<Image>("DriftFill").fillAmount);
         Run("enter L2CP1Marker", "enter L2CP2Marker", "enter L2CP3Marker");
+        Assert.True(Shown("LevelCompletePanel"));
+
+        StartLevel("Level2Zone");
+        Run("car 30 1 1", "move 0 0 110", "enter L2CP1Marker", "enter L2CP2Marker", "enter L2CP3Marker");
         Assert.True(Shown("LevelCompletePanel"));
     }
 
@@ -263,7 +270,7 @@ public class DrivingTests : SceneTest
         Run("move 3 0 4", "click RespawnBtn");
 
         Assert.True(Vector3.Distance(new Vector3(3, 1, 4), CarPosition()) < 1e-3f);
-        Assert.Equal(Quaternion.Euler(0, 0, 0), Find("PlayerCar0").transform.localRotation);
+        Assert.Equal(new Vector3(0, 70, 0).ToString(), Find("PlayerCar0").transform.localRotation.eulerAngles.ToString());
     }
 
     [Fact]

@@ -11,7 +11,7 @@ public class WorldTests : SceneTest
         Find("Gem2").SendMessage("OnTriggerEnter", Get<Collider>("StreetLight1"));
         Assert.Equal(0, SaveData.Instance.Gems);
 
-        Run("enter Gem1");
+        Run("enter Gem1", "enter Gem1");
 
         Assert.Equal(1, Saved().Gems);
         Assert.True(Get<AudioSource>("Gem1").isPlaying);
@@ -67,6 +67,12 @@ public class WorldTests : SceneTest
         Get<RotatableObject>("Windmill").angleY = -90;
         Run("wait 1");
         Assert.Equal(90f, windmill.eulerAngles.y, 1);
+
+        Get<RotatableObject>("Windmill").angleY = 0;
+        Get<RotatableObject>("Windmill").angleX = 45;
+        windmill.localRotation = Quaternion.Euler(0, 0, 0);
+        Run("wait 1");
+        Assert.Equal(new Vector3(45, 0, 0).ToString(), windmill.eulerAngles.ToString());
     }
 
     [Fact]
@@ -85,6 +91,10 @@ public class WorldTests : SceneTest
         Find("PlayerCar1").SetActive(true);
         Find("PlayerCar1").transform.position = new Vector3(40, 0, 40);
         Run("wait 0", "wait 0");
+        Assert.Equal(90f, Find("Billboard").transform.eulerAngles.y, 3);
+
+        Find("PlayerCar1").SetActive(false);
+        Run("wait 0");
         Assert.Equal(90f, Find("Billboard").transform.eulerAngles.y, 3);
     }
 

@@ -15,6 +15,7 @@ namespace DG.Tweening
 
     public class Tweener
     {
+        internal Component target;
         internal float duration, elapsed;
         internal Action<float> apply;
     }
@@ -24,15 +25,30 @@ namespace DG.Tweening
         static TweenRunner runner;
         readonly List<Tweener> tweens = new List<Tweener>();
 
-        internal static Tweener Run(float duration, Action<float> apply)
+        internal static Tweener Run(Component target, float duration, Action<float> apply)
         {
             if (runner == null || runner.gameObject.destroyed)
             {
                 runner = new GameObject("[DOTween]").AddComponent<TweenRunner>();
             }
-            Tweener tween = new Tweener { duration = duration, apply = apply };
+            Tweener tween = new Tweener { target = target, duration = duration, apply = apply };
             runner.tweens.Add(tween);
             return tween;
+        }
+
+        internal static int Complete(Component target)
+        {
+            if (runner == null)
+            {
+                return 0;
+            }
+            List<Tweener> done = runner.tweens.FindAll(tween => tween.target == target);
+            foreach (Tweener tween in done)
+            {
+                tween.apply(1f);
+                runner.tweens.Remove(tween);
+            }
+            return done.Count;
         }
 
         void Update()
@@ -55,13 +71,13 @@ namespace DG.Tweening
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 start = target.localPosition;
-            return TweenRunner.Run(duration, t => target.localPosition = t >= 1f ? endValue : start + (endValue - start) * t);
+            return TweenRunner.Run(target, duration, t => target.localPosition = t >= 1f ? endValue : start + (endValue - start) * t);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             float start = target.localPosition.y;
-            return TweenRunner.Run(duration, t =>
+            return TweenRunner.Run(target, duration, t =>
             {
                 Vector3 position = target.localPosition;
                 position.y = t >= 1f ? endValue : Mathf.Lerp(start, endValue, t);
@@ -73,13 +89,21 @@ namespace DG.Tweening
         {
             Quaternion start = target.localRotation;
             Quaternion end = Quaternion.Euler(endValue);
-            return TweenRunner.Run(duration, t => target.localRotation = t >= 1f ? end : Quaternion.Slerp(start, end, t));
+            return TweenRunner.Run(target, duration, t => target.localRotation = t >= 1f ? end : Quaternion.Slerp(start, end, t));
+        }
+
+        /// <summary>
+        /// Ends the target's running tweens at once, each at its end value.
+        /// </summary>
+        public static int DOComplete(this Component target)
+        {
+            return TweenRunner.Complete(target);
         }
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
             float start = target.fillAmount;
-            return TweenRunner.Run(duration, t => target.fillAmount = t >= 1f ? endValue : Mathf.Lerp(start, endValue, t));
+            return TweenRunner.Run(target, duration, t => target.fillAmount = t >= 1f ? endValue : Mathf.Lerp(start, endValue, t));
         }
     }
 }
