@@ -81,7 +81,7 @@ public class CarScript : MonoBehaviour
             if(DriftMeters>20)
             {
                 distance.transform.GetChild(1).gameObject.SetActive(true);
-                DriftReward = Mathf.RoundToInt(DriftMeters + 0f * DriftMeters);
+                DriftReward = Mathf.RoundToInt(DriftMeters);
                 distance.transform.GetChild(1).GetComponent<Text>().text = DriftReward.ToString() + " Coins";
             }
             
@@ -181,7 +181,7 @@ public class CarScript : MonoBehaviour
                 if (JumpVal > 10)
                 {
                     JumpDist.transform.GetChild(1).gameObject.SetActive(true);
-                    JumpReward = Mathf.RoundToInt(JumpVal + 0f * JumpVal);
+                    JumpReward = Mathf.RoundToInt(JumpVal);
                     JumpDist.transform.GetChild(1).GetComponent<Text>().text = JumpReward.ToString() + " Coins";
                 }
             }
