@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections;
+using System.Collections.Generic;
 using DG.Tweening;
 
 public class GSF_PlayerSelection : MonoBehaviour
@@ -267,7 +268,7 @@ public class GSF_PlayerSelection : MonoBehaviour
     {
         if (SaveData.Instance.CarData.Count != 10)
         {
-            SaveData.Instance.CarData = new System.Collections.Generic.List<CarsData>();
+            SaveData.Instance.CarData = new List<CarsData>();
 
             GSF_SaveLoad.SaveProgress();
 
@@ -275,35 +276,35 @@ public class GSF_PlayerSelection : MonoBehaviour
             {
                 CarsData carsData = new CarsData();
 
-                System.Collections.Generic.List<MeshRenderer> endStats = new System.Collections.Generic.List<MeshRenderer>();
-                Players[i].PlayerObject.GetComponentsInChildren<MeshRenderer>(endStats);
-                for (int y = 0; y < endStats.Count; y++)
+                List<MeshRenderer> meshList = new List<MeshRenderer>();
+                Players[i].PlayerObject.GetComponentsInChildren<MeshRenderer>(meshList);
+                for (int y = 0; y < meshList.Count; y++)
                 {
-                    for (int z = 0; z < endStats[y].materials.Length; z++)
+                    for (int z = 0; z < meshList[y].materials.Length; z++)
                     {
-                        if (endStats[y].materials[z].name.Contains("_Body"))
+                        if (meshList[y].materials[z].name.Contains("_Body"))
                         {
-                            carsData.FullBody = endStats[y].materials[z].color;
+                            carsData.FullBody = meshList[y].materials[z].color;
                         }
-                        if (endStats[y].materials[z].name.Contains("_Hood"))
+                        if (meshList[y].materials[z].name.Contains("_Hood"))
                         {
-                            carsData.Hood = endStats[y].materials[z].color;
+                            carsData.Hood = meshList[y].materials[z].color;
                         }
-                        if (endStats[y].materials[z].name.Contains("_Roof"))
+                        if (meshList[y].materials[z].name.Contains("_Roof"))
                         {
-                            carsData.Roof = endStats[y].materials[z].color;
+                            carsData.Roof = meshList[y].materials[z].color;
                         }
-                        if (endStats[y].materials[z].name.Contains("_Glass"))
+                        if (meshList[y].materials[z].name.Contains("_Glass"))
                         {
-                            carsData.WindowTint = endStats[y].materials[z].color;
+                            carsData.WindowTint = meshList[y].materials[z].color;
                         }
-                        if (endStats[y].materials[z].name.Contains("_Wheels"))
+                        if (meshList[y].materials[z].name.Contains("_Wheels"))
                         {
-                            carsData.Rim = endStats[y].materials[z].color;
+                            carsData.Rim = meshList[y].materials[z].color;
                         }
-                        if (endStats[y].materials[z].name.Contains("_Caliper"))
+                        if (meshList[y].materials[z].name.Contains("_Caliper"))
                         {
-                            carsData.Calliper = endStats[y].materials[z].color;
+                            carsData.Calliper = meshList[y].materials[z].color;
                         }
                     }
                 }
@@ -318,77 +319,77 @@ public class GSF_PlayerSelection : MonoBehaviour
 
     public void ReadData(int index)
     {
-        System.Collections.Generic.List<MeshRenderer> endStats = new System.Collections.Generic.List<MeshRenderer>();
-        Players[current].PlayerObject.GetComponentsInChildren<MeshRenderer>(endStats);
-        for (int y = 0; y < endStats.Count; y++)
+        List<MeshRenderer> meshList = new List<MeshRenderer>();
+        Players[current].PlayerObject.GetComponentsInChildren<MeshRenderer>(meshList);
+        for (int y = 0; y < meshList.Count; y++)
         {
-            for (int z = 0; z < endStats[y].materials.Length; z++)
+            for (int z = 0; z < meshList[y].materials.Length; z++)
             {
-                if (endStats[y].materials[z].name.Contains("_Body"))
+                if (meshList[y].materials[z].name.Contains("_Body"))
                 {
-                    endStats[y].materials[z].color = SaveData.Instance.CarData[index].FullBody;
+                    meshList[y].materials[z].color = SaveData.Instance.CarData[index].FullBody;
                 }
-                if (endStats[y].materials[z].name.Contains("_Hood"))
+                if (meshList[y].materials[z].name.Contains("_Hood"))
                 {
-                    endStats[y].materials[z].color = SaveData.Instance.CarData[index].Hood;
+                    meshList[y].materials[z].color = SaveData.Instance.CarData[index].Hood;
                 }
-                if (endStats[y].materials[z].name.Contains("_Roof"))
+                if (meshList[y].materials[z].name.Contains("_Roof"))
                 {
-                    endStats[y].materials[z].color = SaveData.Instance.CarData[index].Roof;
+                    meshList[y].materials[z].color = SaveData.Instance.CarData[index].Roof;
                 }
-                if (endStats[y].materials[z].name.Contains("_Glass"))
+                if (meshList[y].materials[z].name.Contains("_Glass"))
                 {
-                    endStats[y].materials[z].color = SaveData.Instance.CarData[index].WindowTint;
+                    meshList[y].materials[z].color = SaveData.Instance.CarData[index].WindowTint;
                 }
-                if (endStats[y].materials[z].name.Contains("_Wheels"))
+                if (meshList[y].materials[z].name.Contains("_Wheels"))
                 {
-                    endStats[y].materials[z].color = SaveData.Instance.CarData[index].Rim;
+                    meshList[y].materials[z].color = SaveData.Instance.CarData[index].Rim;
                 }
-                if (endStats[y].materials[z].name.Contains("_Caliper"))
+                if (meshList[y].materials[z].name.Contains("_Caliper"))
                 {
-                    endStats[y].materials[z].color = SaveData.Instance.CarData[index].Calliper;
+                    meshList[y].materials[z].color = SaveData.Instance.CarData[index].Calliper;
                 }
             }
         }
 
         if (SaveData.Instance.CarData[index].SimpleVinyl)
         {
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_vinyl"))
+                    if (meshList[i].materials[z].name.Contains("_vinyl"))
                     {
-                        endStats[i].materials[z].color = SaveData.Instance.CarData[current].SimpleVinylColor;
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<VinylWork>().CarVinyls.Simple[SaveData.Instance.CarData[index].SimpleIndex]);
+                        meshList[i].materials[z].color = SaveData.Instance.CarData[current].SimpleVinylColor;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<VinylWork>().CarVinyls.Simple[SaveData.Instance.CarData[index].SimpleIndex]);
                     }
                 }
             }
         }
         else if (SaveData.Instance.CarData[index].ColorfullVinyl)
         {
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_vinyl"))
+                    if (meshList[i].materials[z].name.Contains("_vinyl"))
                     {
-                        endStats[i].materials[z].color = SaveData.Instance.CarData[current].ColorfulVinylColor;
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<VinylWork>().CarVinyls.Colorful[SaveData.Instance.CarData[index].ColorfulIndex]);
+                        meshList[i].materials[z].color = SaveData.Instance.CarData[current].ColorfulVinylColor;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<VinylWork>().CarVinyls.Colorful[SaveData.Instance.CarData[index].ColorfulIndex]);
                     }
                 }
             }
         }
         else if (SaveData.Instance.CarData[index].CamaflogVinyl)
         {
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_vinyl"))
+                    if (meshList[i].materials[z].name.Contains("_vinyl"))
                     {
-                        endStats[i].materials[z].color = SaveData.Instance.CarData[current].CamaflogVinylColor;
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<VinylWork>().CarVinyls.Camaflog[SaveData.Instance.CarData[index].CamaflogIndex]);
+                        meshList[i].materials[z].color = SaveData.Instance.CarData[current].CamaflogVinylColor;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<VinylWork>().CarVinyls.Camaflog[SaveData.Instance.CarData[index].CamaflogIndex]);
                     }
                 }
             }
@@ -397,16 +398,16 @@ public class GSF_PlayerSelection : MonoBehaviour
         //shadows
         if (SaveData.Instance.CarData[index].LEDBool)
         {
-            endStats.Clear();
+            meshList.Clear();
             Players[current].PlayerObject.GetComponent<VinylWork>().LED.SetActive(true);
-            Players[current].PlayerObject.GetComponentsInChildren<MeshRenderer>(endStats);
-            for (int i = 0; i < endStats.Count; i++)
+            Players[current].PlayerObject.GetComponentsInChildren<MeshRenderer>(meshList);
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_Shadow"))
+                    if (meshList[i].materials[z].name.Contains("_Shadow"))
                     {
-                        endStats[i].materials[z].color = SaveData.Instance.CarData[index].LED;
+                        meshList[i].materials[z].color = SaveData.Instance.CarData[index].LED;
                     }
                 }
             }
@@ -420,14 +421,14 @@ public class GSF_PlayerSelection : MonoBehaviour
             Players[index].PlayerObject.GetComponent<WheelsWork>().BR.mesh = Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[2].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].WheelSizes[SaveData.Instance.CarData[index].wheelSizeIndex];
             Players[index].PlayerObject.GetComponent<WheelsWork>().BL.mesh = Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[3].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].WheelSizes[SaveData.Instance.CarData[index].wheelSizeIndex];
 
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_Wheels"))
+                    if (meshList[i].materials[z].name.Contains("_Wheels"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
-                        endStats[i].materials[z].SetTexture("_BumpMap", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
+                        meshList[i].materials[z].SetTexture("_BumpMap", Players[index].PlayerObject.GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
                     }
                 }
             }
@@ -436,57 +437,57 @@ public class GSF_PlayerSelection : MonoBehaviour
         //Metal
         if (SaveData.Instance.CarData[index].MetalBoolFullBody)
         {
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_Body"))
+                    if (meshList[i].materials[z].name.Contains("_Body"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
-                        endStats[i].materials[z].SetFloat("_Metallic", 1f);
-                        endStats[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
+                        meshList[i].materials[z].SetFloat("_Metallic", 1f);
+                        meshList[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
                     }
-                    if (endStats[i].materials[z].name.Contains("_Hood"))
+                    if (meshList[i].materials[z].name.Contains("_Hood"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
-                        endStats[i].materials[z].SetFloat("_Metallic", 1f);
-                        endStats[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
+                        meshList[i].materials[z].SetFloat("_Metallic", 1f);
+                        meshList[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
                     }
-                    if (endStats[i].materials[z].name.Contains("_Roof"))
+                    if (meshList[i].materials[z].name.Contains("_Roof"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
-                        endStats[i].materials[z].SetFloat("_Metallic", 1f);
-                        endStats[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
+                        meshList[i].materials[z].SetFloat("_Metallic", 1f);
+                        meshList[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
                     }
                 }
             }
         }
         if (SaveData.Instance.CarData[index].MetalBoolHood)
         {
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_Hood"))
+                    if (meshList[i].materials[z].name.Contains("_Hood"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalHood]);
-                        endStats[i].materials[z].SetFloat("_Metallic", 1f);
-                        endStats[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalHood]);
+                        meshList[i].materials[z].SetFloat("_Metallic", 1f);
+                        meshList[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
                     }
                 }
             }
         }
         if (SaveData.Instance.CarData[index].MetalBoolRoof)
         {
-            for (int i = 0; i < endStats.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int z = 0; z < endStats[i].materials.Length; z++)
+                for (int z = 0; z < meshList[i].materials.Length; z++)
                 {
-                    if (endStats[i].materials[z].name.Contains("_Roof"))
+                    if (meshList[i].materials[z].name.Contains("_Roof"))
                     {
-                        endStats[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalRoof]);
-                        endStats[i].materials[z].SetFloat("_Metallic", 1f);
-                        endStats[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
+                        meshList[i].materials[z].SetTexture("_MainTex", Players[index].PlayerObject.GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalRoof]);
+                        meshList[i].materials[z].SetFloat("_Metallic", 1f);
+                        meshList[i].materials[z].color = gameObject.GetComponent<MetalWork>().startClr;
                     }
                 }
             }

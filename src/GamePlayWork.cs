@@ -291,38 +291,38 @@ public class GamePlayWork : MonoBehaviour
     /// </summary>
     public void ReadData(int index)
     {
-        List<MeshRenderer> VinylMesh = new List<MeshRenderer>();
-        PlayerCars[GameManager.Instance.CurrentPlayer].gameObject.GetComponentsInChildren<MeshRenderer>(VinylMesh);
+        List<MeshRenderer> meshList = new List<MeshRenderer>();
+        PlayerCars[GameManager.Instance.CurrentPlayer].gameObject.GetComponentsInChildren<MeshRenderer>(meshList);
 
-        for (int i = 0; i < VinylMesh.Count; i++)
+        for (int i = 0; i < meshList.Count; i++)
         {
-            for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+            for (int j = 0; j < meshList[i].materials.Length; j++)
             {
                 // Parts are found by material name, so a material has to contain a suffix such as
                 // "_Body" or "_Hood" to get colour.
-                if (VinylMesh[i].materials[j].name.Contains("_Body"))
+                if (meshList[i].materials[j].name.Contains("_Body"))
                 {
-                    VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].FullBody;
+                    meshList[i].materials[j].color = SaveData.Instance.CarData[index].FullBody;
                 }
-                if (VinylMesh[i].materials[j].name.Contains("_Hood"))
+                if (meshList[i].materials[j].name.Contains("_Hood"))
                 {
-                    VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].Hood;
+                    meshList[i].materials[j].color = SaveData.Instance.CarData[index].Hood;
                 }
-                if (VinylMesh[i].materials[j].name.Contains("_Roof"))
+                if (meshList[i].materials[j].name.Contains("_Roof"))
                 {
-                    VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].Roof;
+                    meshList[i].materials[j].color = SaveData.Instance.CarData[index].Roof;
                 }
-                if (VinylMesh[i].materials[j].name.Contains("_Glass"))
+                if (meshList[i].materials[j].name.Contains("_Glass"))
                 {
-                    VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].WindowTint;
+                    meshList[i].materials[j].color = SaveData.Instance.CarData[index].WindowTint;
                 }
-                if (VinylMesh[i].materials[j].name.Contains("_Wheels"))
+                if (meshList[i].materials[j].name.Contains("_Wheels"))
                 {
-                    VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].Rim;
+                    meshList[i].materials[j].color = SaveData.Instance.CarData[index].Rim;
                 }
-                if (VinylMesh[i].materials[j].name.Contains("_Caliper"))
+                if (meshList[i].materials[j].name.Contains("_Caliper"))
                 {
-                    VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].Calliper;
+                    meshList[i].materials[j].color = SaveData.Instance.CarData[index].Calliper;
                 }
             }
         }
@@ -331,45 +331,45 @@ public class GamePlayWork : MonoBehaviour
         // index must be valid in its texture array.
         if (SaveData.Instance.CarData[index].SimpleVinyl)
         {
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (VinylMesh[i].materials[j].name.Contains("_vinyl"))
+                    if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].SimpleVinylColor;
+                        meshList[i].materials[j].color = SaveData.Instance.CarData[index].SimpleVinylColor;
 
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<VinylWork>().CarVinyls.Simple[SaveData.Instance.CarData[index].SimpleIndex]);
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<VinylWork>().CarVinyls.Simple[SaveData.Instance.CarData[index].SimpleIndex]);
                     }
                 }
             }
         }
         else if (SaveData.Instance.CarData[index].ColorfullVinyl)
         {
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (VinylMesh[i].materials[j].name.Contains("_vinyl"))
+                    if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].ColorfulVinylColor;
+                        meshList[i].materials[j].color = SaveData.Instance.CarData[index].ColorfulVinylColor;
 
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<VinylWork>().CarVinyls.Colorful[SaveData.Instance.CarData[index].ColorfulIndex]);
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<VinylWork>().CarVinyls.Colorful[SaveData.Instance.CarData[index].ColorfulIndex]);
                     }
                 }
             }
         }
         else if (SaveData.Instance.CarData[index].CamaflogVinyl)
         {
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (VinylMesh[i].materials[j].name.Contains("_vinyl"))
+                    if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].CamaflogVinylColor;
+                        meshList[i].materials[j].color = SaveData.Instance.CarData[index].CamaflogVinylColor;
 
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<VinylWork>().CarVinyls.Camaflog[SaveData.Instance.CarData[index].CamaflogIndex]);
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<VinylWork>().CarVinyls.Camaflog[SaveData.Instance.CarData[index].CamaflogIndex]);
                     }
                 }
             }
@@ -378,19 +378,19 @@ public class GamePlayWork : MonoBehaviour
         {
             // The renderer list is cleared and read again after turning on the LED object, so its
             // renderers are included in this pass and the later ones.
-            VinylMesh.Clear();
+            meshList.Clear();
             PlayerCars[GameManager.Instance.CurrentPlayer].GetComponent<VinylWork>().LED.SetActive(true);
         
         
-            PlayerCars[GameManager.Instance.CurrentPlayer].GetComponentsInChildren<MeshRenderer>(VinylMesh);
+            PlayerCars[GameManager.Instance.CurrentPlayer].GetComponentsInChildren<MeshRenderer>(meshList);
 
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (VinylMesh[i].materials[j].name.Contains("_Shadow"))
+                    if (meshList[i].materials[j].name.Contains("_Shadow"))
                     {
-                        VinylMesh[i].materials[j].color = SaveData.Instance.CarData[index].LED;
+                        meshList[i].materials[j].color = SaveData.Instance.CarData[index].LED;
                     }
                 }
             }
@@ -403,14 +403,14 @@ public class GamePlayWork : MonoBehaviour
             PlayerCars[index].GetComponent<WheelsWork>().FL.mesh = PlayerCars[index].GetComponent<WheelsWork>().wheels[1].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].WheelSizes[SaveData.Instance.CarData[index].wheelSizeIndex];
             PlayerCars[index].GetComponent<WheelsWork>().BR.mesh = PlayerCars[index].GetComponent<WheelsWork>().wheels[2].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].WheelSizes[SaveData.Instance.CarData[index].wheelSizeIndex];
             PlayerCars[index].GetComponent<WheelsWork>().BL.mesh = PlayerCars[index].GetComponent<WheelsWork>().wheels[3].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].WheelSizes[SaveData.Instance.CarData[index].wheelSizeIndex];
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (VinylMesh[i].materials[j].name.Contains("_Wheels"))
+                    if (meshList[i].materials[j].name.Contains("_Wheels"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
-                        VinylMesh[i].materials[j].SetTexture("_BumpMap", PlayerCars[index].GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].wheelTex);
+                        meshList[i].materials[j].SetTexture("_BumpMap", PlayerCars[index].GetComponent<WheelsWork>().wheels[0].Wheelvariations[SaveData.Instance.CarData[index].wheelModelIndex].NormalMaps);
                     }
                 }
             }
@@ -419,43 +419,43 @@ public class GamePlayWork : MonoBehaviour
         // set above; every saved part (full body, hood, roof) shows its own.
         if (SaveData.Instance.CarData[index].MetalBoolFullBody)
         {
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if(VinylMesh[i].materials[j].name.Contains("_Body"))
+                    if(meshList[i].materials[j].name.Contains("_Body"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
-                        VinylMesh[i].materials[j].SetFloat("_Metallic", 1);
-                        VinylMesh[i].materials[j].color = startClr;
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
+                        meshList[i].materials[j].SetFloat("_Metallic", 1);
+                        meshList[i].materials[j].color = startClr;
                     }
-                    if(VinylMesh[i].materials[j].name.Contains("_Hood"))
+                    if(meshList[i].materials[j].name.Contains("_Hood"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
-                        VinylMesh[i].materials[j].SetFloat("_Metallic", 1);
-                        VinylMesh[i].materials[j].color = startClr;
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
+                        meshList[i].materials[j].SetFloat("_Metallic", 1);
+                        meshList[i].materials[j].color = startClr;
                     }
-                    if(VinylMesh[i].materials[j].name.Contains("_Roof"))
+                    if(meshList[i].materials[j].name.Contains("_Roof"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
-                        VinylMesh[i].materials[j].SetFloat("_Metallic", 1);
-                        VinylMesh[i].materials[j].color = startClr;
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalFullBody]);
+                        meshList[i].materials[j].SetFloat("_Metallic", 1);
+                        meshList[i].materials[j].color = startClr;
                     }
                 }
             }
         }
         if(SaveData.Instance.CarData[index].MetalBoolHood)
         {
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
                     
-                    if (VinylMesh[i].materials[j].name.Contains("_Hood"))
+                    if (meshList[i].materials[j].name.Contains("_Hood"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalHood]);
-                        VinylMesh[i].materials[j].SetFloat("_Metallic", 1);
-                        VinylMesh[i].materials[j].color = startClr;
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalHood]);
+                        meshList[i].materials[j].SetFloat("_Metallic", 1);
+                        meshList[i].materials[j].color = startClr;
                     }
                     
                 }
@@ -463,16 +463,16 @@ public class GamePlayWork : MonoBehaviour
         }
         if (SaveData.Instance.CarData[index].MetalBoolRoof)
         {
-            for (int i = 0; i < VinylMesh.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < VinylMesh[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
                    
-                    if (VinylMesh[i].materials[j].name.Contains("_Roof"))
+                    if (meshList[i].materials[j].name.Contains("_Roof"))
                     {
-                        VinylMesh[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalRoof]);
-                        VinylMesh[i].materials[j].SetFloat("_Metallic", 1);
-                        VinylMesh[i].materials[j].color = startClr;
+                        meshList[i].materials[j].SetTexture("_MainTex", PlayerCars[index].GetComponent<WheelsWork>().MetalTextures[SaveData.Instance.CarData[index].MetalRoof]);
+                        meshList[i].materials[j].SetFloat("_Metallic", 1);
+                        meshList[i].materials[j].color = startClr;
                     }
                 }
             }

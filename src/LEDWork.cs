@@ -40,16 +40,16 @@ public class LEDWork : MonoBehaviour
         // car is recoloured each frame to follow the picker.
         if (LED)
         {
-            List<MeshRenderer> m = new List<MeshRenderer>();
-            playerSelection.Players[playerSelection.current].PlayerObject.GetComponentsInChildren<MeshRenderer>(m);
+            List<MeshRenderer> meshList = new List<MeshRenderer>();
+            playerSelection.Players[playerSelection.current].PlayerObject.GetComponentsInChildren<MeshRenderer>(meshList);
 
-            for (int i = 0; i < m.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < m[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (m[i].materials[j].name.Contains("_Shadow"))
+                    if (meshList[i].materials[j].name.Contains("_Shadow"))
                     {
-                        m[i].materials[j].color = ColorPicker.GetComponent<ColorPickerTriangle>().TheColor;
+                        meshList[i].materials[j].color = ColorPicker.GetComponent<ColorPickerTriangle>().TheColor;
                     }
                 }
             }
@@ -115,16 +115,16 @@ public class LEDWork : MonoBehaviour
         if(SaveData.Instance.CarData[index].LEDBool)
         {
             playerSelection.Players[playerSelection.current].PlayerObject.GetComponent<VinylWork>().LED.SetActive(true);
-            List<MeshRenderer> m = new List<MeshRenderer>();
-            playerSelection.Players[playerSelection.current].PlayerObject.GetComponentsInChildren<MeshRenderer>(m);
+            List<MeshRenderer> meshList = new List<MeshRenderer>();
+            playerSelection.Players[playerSelection.current].PlayerObject.GetComponentsInChildren<MeshRenderer>(meshList);
 
-            for (int i = 0; i < m.Count; i++)
+            for (int i = 0; i < meshList.Count; i++)
             {
-                for (int j = 0; j < m[i].materials.Length; j++)
+                for (int j = 0; j < meshList[i].materials.Length; j++)
                 {
-                    if (m[i].materials[j].name.Contains("_Shadow"))
+                    if (meshList[i].materials[j].name.Contains("_Shadow"))
                     {
-                        m[i].materials[j].color = SaveData.Instance.CarData[index].LED;
+                        meshList[i].materials[j].color = SaveData.Instance.CarData[index].LED;
                     }
                 }
             }
