@@ -39,12 +39,11 @@ public class VinylScreenWork : MonoBehaviour
     /// the arrows keep it between 0 and 7.
     /// </summary>
     int count;
-    Vector3 temp;
     /// <summary>
-    /// tempClr is scratch space for alpha edits. tempClr2 holds the picker colour from the last
+    /// tempClr is scratch space for alpha edits. pickedClr holds the picker colour from the last
     /// frame, and WriteData saves that value as the tint.
     /// </summary>
-    Color tempClr, tempClr2;
+    Color tempClr, pickedClr;
 
     public GameObject ColorPicker, ColorPickerPos;
 	public Color StartClr;
@@ -85,11 +84,11 @@ public class VinylScreenWork : MonoBehaviour
                     // and the other materials are left alone.
                     if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        tempClr2 = ColorPicker.GetComponent<ColorPickerTriangle>().TheColor;
+                        pickedClr = ColorPicker.GetComponent<ColorPickerTriangle>().TheColor;
                         // The material's own alpha is kept. The picker sets only the hue, so a
                         // hidden decal stays hidden until a style method makes it visible.
-                        tempClr2.a = meshList[i].materials[j].color.a;
-                        meshList[i].materials[j].color = tempClr2;
+                        pickedClr.a = meshList[i].materials[j].color.a;
+                        meshList[i].materials[j].color = pickedClr;
                     }
                 }
             }
@@ -534,7 +533,7 @@ public class VinylScreenWork : MonoBehaviour
                     // material. Further matches write the same values again.
                     if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        SaveData.Instance.CarData[index].SimpleVinylColor = tempClr2;
+                        SaveData.Instance.CarData[index].SimpleVinylColor = pickedClr;
                         SaveData.Instance.CarData[index].SimpleIndex = count;
                         // Exactly one style flag is left true, which is the order ReadData depends
                         // on when it picks what to restore.
@@ -556,7 +555,7 @@ public class VinylScreenWork : MonoBehaviour
                 {
                     if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        SaveData.Instance.CarData[index].ColorfulVinylColor = tempClr2;
+                        SaveData.Instance.CarData[index].ColorfulVinylColor = pickedClr;
                         SaveData.Instance.CarData[index].ColorfulIndex = count;
                         SaveData.Instance.CarData[index].ColorfullVinyl = true;
                         SaveData.Instance.CarData[index].CamaflogVinyl = false;
@@ -576,7 +575,7 @@ public class VinylScreenWork : MonoBehaviour
                 {
                     if (meshList[i].materials[j].name.Contains("_vinyl"))
                     {
-                        SaveData.Instance.CarData[index].CamaflogVinylColor = tempClr2;
+                        SaveData.Instance.CarData[index].CamaflogVinylColor = pickedClr;
                         SaveData.Instance.CarData[index].CamaflogIndex = count;
                         SaveData.Instance.CarData[index].CamaflogVinyl = true;
                         SaveData.Instance.CarData[index].SimpleVinyl = false;
